@@ -61,7 +61,7 @@ public class PlayerController : MonoBehaviour
 		{
 			// do nothing if paused
 		}
-		else if (TurnManager.Instance.Mode == GameMode.ExploreMode)
+		else if (TurnManager.Instance.Mode == TurnManager.TurnModes.Adventure)
 		{
 			// The action is only cleared in UpdatePlayerTurn, so UserActed is called on every
 			// frame until that happens.

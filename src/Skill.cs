@@ -537,3 +537,49 @@ public class Skill : ScriptableObject
         return s_traits;
     }
 }
+
+/// <summary>
+/// What a skill does.
+/// </summary>
+[Flags]
+public enum SkillCategory
+{
+    None = 0,
+    Attack = 1,
+    Healing = 2,
+    Magic = 4,
+    Status = 8,
+}
+
+/// <summary>
+/// How the screen answers a skill.
+/// </summary>
+public enum SkillResponse
+{
+    None,
+    Flash,
+}
+
+/// <summary>
+/// Where a skill can be used.
+/// </summary>
+public enum SkillType
+{
+    Combat,
+    Adventure,
+    CombatAndAdventure,
+}
+
+/// <summary>
+/// Whom a skill targets.
+/// </summary>
+[Flags]
+public enum SkillTargetingMode
+{
+    None = 0,
+    Self = 1,
+    Friend = 2,
+    Enemy = 4,
+    All = 8,
+    Random = 16,
+}

@@ -75,7 +75,7 @@ public class Treasure : InteractiveObject
 
 	public override void OnMouseUpAsButton()
 	{
-		if (TurnManager.Instance.Mode == GameMode.ExploreMode &&
+		if (TurnManager.Instance.Mode == TurnManager.TurnModes.Adventure &&
 			!TurnManager.Instance.Paused &&
 			!IsOpen )
 		{

@@ -1,0 +1,28 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// A kind of building: its costs, upkeep, dialog and class.
+/// </summary>
+public class BuildingType : ScriptableObject
+{
+    public string WorldIconName;
+    public TownResources Maintainance = new TownResources();
+    public TownResources[] Costs = new TownResources[0];
+    public UIDialog Dialog;
+
+    /// <summary>
+    /// The name of the Building class built.
+    /// </summary>
+    public string BuildingClass;
+
+    public string Name
+    {
+        get { return name; }
+    }
+
+    public static BuildingType FindType(string name)
+    {
+        throw new NotImplementedException();
+    }
+}

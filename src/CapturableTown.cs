@@ -1,0 +1,6 @@
+/// <summary>
+/// A town the player can take.
+/// </summary>
+public class CapturableTown : Town
+{
+}

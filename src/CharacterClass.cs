@@ -1,0 +1,6 @@
+/// <summary>
+/// A class of heroes.
+/// </summary>
+public class CharacterClass : CreatureClass
+{
+}

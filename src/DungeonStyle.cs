@@ -1,0 +1,7 @@
+/// <summary>
+/// The look of a dungeon.
+/// </summary>
+public class DungeonStyle
+{
+    public DungeonEnvironment Environment = new DungeonEnvironment();
+}

@@ -1,0 +1,63 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The game's buttons and text formats.
+/// </summary>
+public static class GameUI
+{
+    /// <summary>
+    /// How a button is drawn.
+    /// </summary>
+    public enum ButtonOptions
+    {
+        None,
+        ForceBackground,
+    }
+
+    public static float ButtonWidth = 64.0f;
+    public static float ButtonHeight = 24.0f;
+    public static float ButtonSpacing = 4.0f;
+
+    public static ButtonInfo OkButton
+    {
+        get { return CreateButtonInfo("Ok", "Ok", null, 0); }
+    }
+
+    public static ButtonInfo CancelButton
+    {
+        get { return CreateButtonInfo("Cancel", "Cancel", null, 0); }
+    }
+
+    public static ButtonInfo CreateButtonInfo(string name, string toolInfo, AnimatedTextureAtlas atlas, int frame)
+    {
+        return new ButtonInfo() { Name = name, ToolInfo = toolInfo, Atlas = atlas, Frame = frame };
+    }
+
+    /// <summary>
+    /// Draws a button; true when it is clicked.
+    /// </summary>
+    public static bool Button(float x, float y, ButtonInfo info, bool enabled)
+    {
+        bool wasEnabled = GUI.enabled;
+        GUI.enabled = wasEnabled && enabled;
+        bool clicked = GUI.Button(new Rect(x, y, ButtonWidth, ButtonHeight), info.Name);
+        GUI.enabled = wasEnabled;
+        return clicked;
+    }
+
+    public static bool Button(float x, float y, ButtonInfo info, ButtonOptions options)
+    {
+        return Button(x, y, info, true);
+    }
+
+    public static string FormatCreatureName(Creature creature)
+    {
+        throw new NotImplementedException();
+    }
+
+    public static string FormatColor(string text, Color color)
+    {
+        throw new NotImplementedException();
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A skill that is never used, only held.
+/// </summary>
+public class PassiveSkill : Skill
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A building that sells items.
+/// </summary>
+public class StoreBuildingType : BuildingType
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A sheet of images; the art is blank here.
+/// </summary>
+[System.Serializable]
+public class TextureAtlas
+{
+}

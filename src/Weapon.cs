@@ -1,0 +1,18 @@
+/// <summary>
+/// The kinds of damage.
+/// </summary>
+public enum DamageTypes
+{
+    Neutral,
+    Fire,
+    Ice,
+    Lightning,
+}
+
+/// <summary>
+/// A weapon of a WeaponClass.
+/// </summary>
+public class Weapon : Item
+{
+    public WeaponClass WeaponClass;
+}

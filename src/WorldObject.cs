@@ -1,0 +1,6 @@
+/// <summary>
+/// A thing placed on the world map.
+/// </summary>
+public class WorldObject
+{
+}
