@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -6,8 +5,11 @@ using UnityEngine;
 /// </summary>
 public class UIDialog : MonoBehaviour
 {
+    /// <summary>
+    /// Takes the dialog off the screen.
+    /// </summary>
     public void Close()
     {
-        throw new NotImplementedException();
+        Destroy(gameObject);
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -6,8 +5,11 @@ using UnityEngine;
 /// </summary>
 public static class UIManager
 {
+    /// <summary>
+    /// Puts a copy of the dialog prefab on the screen.
+    /// </summary>
     public static UIDialog ShowDialog(UIDialog dialog)
     {
-        throw new NotImplementedException();
+        return Object.Instantiate(dialog) as UIDialog;
     }
 }
