@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -14,15 +13,24 @@ public enum BattleActionTarget
 }
 
 /// <summary>
-/// A skill's effect in battle; the battle waits while it lives.
+/// A skill's effect in battle, blank here; the battle waits while it lives, half a second.
 /// </summary>
 public class BattleAction : MonoBehaviour
 {
     public BattleActionTarget ActionTarget;
     public BattleManager Manager;
+    public float Duration = 0.5f;
 
     public void Initialize(Creature executor, List<Creature> targets)
     {
-        throw new NotImplementedException();
+    }
+
+    void Update()
+    {
+        Duration -= Time.deltaTime;
+        if (Duration <= 0)
+        {
+            Destroy(gameObject);
+        }
     }
 }

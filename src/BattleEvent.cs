@@ -1,14 +1,12 @@
-using System;
-
 /// <summary>
 /// Something that happens in battle at its time.
 /// </summary>
-public class BattleEvent
+public abstract class BattleEvent
 {
     public Creature Executor;
 
-    public virtual void Run(BattleManager manager)
-    {
-        throw new NotImplementedException();
-    }
+    /// <summary>
+    /// Carries the event out.
+    /// </summary>
+    public abstract void Run(BattleManager manager);
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -14,5 +13,10 @@ public class BattleEventMessage : BattleEvent
         Executor = executor;
         Message = message;
         Color = color;
+    }
+
+    public override void Run(BattleManager manager)
+    {
+        MessageLog.AddMessage(Message, Color);
     }
 }

@@ -1,8 +1,7 @@
-using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// A skill run in battle.
+/// A skill run in battle at its executor's total level.
 /// </summary>
 public class BattleEventSkill : BattleEvent
 {
@@ -14,5 +13,10 @@ public class BattleEventSkill : BattleEvent
         Executor = executor;
         Targets = targets;
         Skill = skill;
+    }
+
+    public override void Run(BattleManager manager)
+    {
+        Skill.Execute(manager, Executor.TotalLevel, Executor, Targets);
     }
 }

@@ -428,7 +428,7 @@ public class Skill : ScriptableObject
     /// <param name="targeting">Targeting mode</param>
     /// <param name="allTargets">List of all targets</param>
     /// <returns></returns>
-    protected List<Creature> SelectTargets(BattleManager manager, Creature executor, SkillTargetingMode targeting, List<Creature> allTargets)
+    public List<Creature> SelectTargets(BattleManager manager, Creature executor, SkillTargetingMode targeting, List<Creature> allTargets)
     {
         List<Creature> targets = new List<Creature>();
         // Friend targeting is narrowed to the executor alone here.

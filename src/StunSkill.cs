@@ -37,9 +37,8 @@ public class StunSkill : Skill
     {
         base.Execute(manager, skillLevel, executor, targets);
 
-        // The stun base is a fixed 100; the StunTime field is not used. Worked example: 20 per
-        // level at level 2 gives 140.
-        int stunned = 100 + (StunTimePerLevel * skillLevel);
+        // Worked example: StunTime 100 and 20 per level at level 2 gives 140.
+        int stunned = StunTime + (StunTimePerLevel * skillLevel);
         foreach (Creature creature in targets)
         {
             // An immune target gets neither the delay nor the status buff.

@@ -822,7 +822,7 @@ public class TurnManager : MonoBehaviour
                                 ++maxLevel;
                             }
 
-                            ItemGenerator.GenerateRandomItem(minLevel, maxLevel);
+                            items.Add(ItemGenerator.GenerateRandomItem(minLevel, maxLevel));
                         }
 
                         foreach (var di in monster.MonsterClass.DroppableItems)
