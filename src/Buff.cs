@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// A change to a creature that lasts some turns.
 /// </summary>
@@ -24,6 +22,7 @@ public class Buff
     /// </summary>
     public void End(Creature target)
     {
-        throw new NotImplementedException();
+        Ended = true;
+        target.UpdateStats();
     }
 }

@@ -45,9 +45,26 @@ public class Creature
         get { return Level; }
     }
 
+    /// <summary>
+    /// Takes a class at a level: its skills, stats and full health.
+    /// </summary>
+    protected void Initialize(CreatureClass type, int level)
+    {
+        Class = type;
+        Level = level;
+        Skills = new List<Skill>(type.Skills);
+        UpdateStats();
+        Heal();
+    }
+
+    /// <summary>
+    /// Adds a buff, dropping those that have ended, and updates the stats.
+    /// </summary>
     public void AddBuff(Buff buff)
     {
-        throw new NotImplementedException();
+        Buffs.RemoveAll(b => b.Ended);
+        Buffs.Add(buff);
+        UpdateStats();
     }
 
     /// <summary>
@@ -55,7 +72,25 @@ public class Creature
     /// </summary>
     public void UpdateStats()
     {
-        throw new NotImplementedException();
+        CreatureState b = Class.BaseStats, g = Class.StatsPerLevel;
+        int n = Level - 1;
+        Stats.MaxHP = b.MaxHP + g.MaxHP * n;
+        Stats.MaxMP = b.MaxMP + g.MaxMP * n;
+        Stats.Attack = b.Attack + g.Attack * n;
+        Stats.Defense = b.Defense + g.Defense * n;
+        foreach (Buff buff in Buffs)
+        {
+            if (!buff.Ended && null != buff.ModStats)
+            {
+                Stats.MaxHP += buff.ModStats.MaxHP;
+                Stats.MaxMP += buff.ModStats.MaxMP;
+                Stats.Attack += buff.ModStats.Attack;
+                Stats.Defense += buff.ModStats.Defense;
+            }
+        }
+
+        Stats.HP = Mathf.Clamp(Stats.HP, 0, Stats.MaxHP);
+        Stats.MP = Mathf.Clamp(Stats.MP, 0, Stats.MaxMP);
     }
 
     /// <summary>
@@ -63,7 +98,9 @@ public class Creature
     /// </summary>
     public void Heal()
     {
-        throw new NotImplementedException();
+        Stats.HP = Stats.MaxHP;
+        Stats.MP = Stats.MaxMP;
+        Status = CreatureStatus.Alive;
     }
 
     public override string ToString()

@@ -51,13 +51,19 @@ public static class GameUI
         return Button(x, y, info, true);
     }
 
+    /// <summary>
+    /// A creature's name as the log shows it.
+    /// </summary>
     public static string FormatCreatureName(Creature creature)
     {
-        throw new NotImplementedException();
+        return creature.Name;
     }
 
+    /// <summary>
+    /// The text in a colour tag: &lt;color=#rrggbb&gt;text&lt;/color&gt;.
+    /// </summary>
     public static string FormatColor(string text, Color color)
     {
-        throw new NotImplementedException();
+        return string.Format("<color=#{0:x2}{1:x2}{2:x2}>{3}</color>", (int)(color.r * 255), (int)(color.g * 255), (int)(color.b * 255), text);
     }
 }

@@ -1,4 +1,4 @@
-using System;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -6,23 +6,39 @@ using UnityEngine;
 /// </summary>
 public static class ItemGenerator
 {
+    /// <summary>
+    /// A copy of a random Items/ asset whose Level is in [minLevel, maxLevel], or null if none is;
+    /// the quality does not change the pick.
+    /// </summary>
     public static Item GenerateRandomItem(int minLevel, int maxLevel, float quality = 1.0f)
     {
-        throw new NotImplementedException();
+        Item template = Resources.LoadAll("Items", typeof(Item)).Cast<Item>().Where(i => i.Level >= minLevel && i.Level <= maxLevel).FromArray();
+        return null == template ? null : Instantiate(template);
     }
 
+    /// <summary>
+    /// A copy of the item that keeps the asset's name.
+    /// </summary>
     public static T Instantiate<T>(T template) where T : Item
     {
-        throw new NotImplementedException();
+        T item = Object.Instantiate(template);
+        item.name = template.name;
+        return item;
     }
 
+    /// <summary>
+    /// The item as a string: its asset name.
+    /// </summary>
     public static string SerializeItem(Item item)
     {
-        throw new NotImplementedException();
+        return item.name;
     }
 
+    /// <summary>
+    /// A copy of the Items/ asset that SerializeItem named.
+    /// </summary>
     public static Item DeserializeItem(string data)
     {
-        throw new NotImplementedException();
+        return Instantiate(Resources.Load<Item>("Items/" + data));
     }
 }

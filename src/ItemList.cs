@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Schema;
@@ -16,13 +15,24 @@ public class ItemList : IXmlSerializable
         return null;
     }
 
+    /// <summary>
+    /// Reads the items written by WriteXml.
+    /// </summary>
     public void ReadXml(XmlReader reader)
     {
-        throw new NotImplementedException();
+        foreach (string item in reader.GetAttribute("Items").Split(';', System.StringSplitOptions.RemoveEmptyEntries))
+        {
+            Items.Add(ItemGenerator.DeserializeItem(item));
+        }
+
+        reader.Skip();
     }
 
+    /// <summary>
+    /// Writes the items as ItemGenerator strings, separated by ';'.
+    /// </summary>
     public void WriteXml(XmlWriter writer)
     {
-        throw new NotImplementedException();
+        writer.WriteAttributeString("Items", string.Join(";", Items.ConvertAll(ItemGenerator.SerializeItem)));
     }
 }

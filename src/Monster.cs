@@ -3,5 +3,20 @@
 /// </summary>
 public class Monster : Creature
 {
-    public MonsterClass MonsterClass;
+    /// <summary>
+    /// A monster of that class at that level, named after the class, at full health.
+    /// </summary>
+    public Monster(MonsterClass type, int level)
+    {
+        Name = type.name;
+        Initialize(type, level);
+    }
+
+    /// <summary>
+    /// The monster's class.
+    /// </summary>
+    public MonsterClass MonsterClass
+    {
+        get { return Class as MonsterClass; }
+    }
 }

@@ -175,9 +175,7 @@ public class Skill : ScriptableObject
             return true;
         }
 
-        // This compares against the base MpCost, not GetMpCost, so the discount does not allow
-        // casting with less MP.
-        return executor.Stats.MP >= MpCost;
+        return executor.Stats.MP >= GetMpCost(executor);
     }
 
     /// <summary>
@@ -201,9 +199,7 @@ public class Skill : ScriptableObject
     {
         if (null != executor)
         {
-            // PreExecute also charges the base MpCost; the discounted cost is not what gets
-            // deducted here.
-            executor.Stats.MP -= MpCost;
+            executor.Stats.MP -= GetMpCost(executor);
         }
     }
 
