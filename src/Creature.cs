@@ -80,7 +80,7 @@ public class Creature
         Stats.Defense = b.Defense + g.Defense * n;
         foreach (Buff buff in Buffs)
         {
-            if (!buff.Ended && null != buff.ModStats)
+            if (!buff.Ended)
             {
                 Stats.MaxHP += buff.ModStats.MaxHP;
                 Stats.MaxMP += buff.ModStats.MaxMP;
