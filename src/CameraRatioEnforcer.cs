@@ -5,5 +5,17 @@ using UnityEngine;
 /// </summary>
 public class CameraRatioEnforcer : MonoBehaviour
 {
-    public Vector2 Offset;
+    /// <summary>
+    /// Moves the camera's rect to the offset.
+    /// </summary>
+    public Vector2 Offset
+    {
+        set
+        {
+            Rect r = camera.rect;
+            r.x = value.x;
+            r.y = value.y;
+            camera.rect = r;
+        }
+    }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -30,7 +29,7 @@ public class Dungeon : MonoBehaviour
     /// </summary>
     public Transform GetActivePlayer()
     {
-        throw new NotImplementedException();
+        return Players.Find(p => p.GetComponent<PlayerHud>().enabled);
     }
 
     /// <summary>
@@ -38,7 +37,7 @@ public class Dungeon : MonoBehaviour
     /// </summary>
     public void CreateTombstone()
     {
-        throw new NotImplementedException();
+        new GameObject("Tombstone").transform.position = GetActivePlayer().position;
     }
 
     /// <summary>
@@ -46,6 +45,12 @@ public class Dungeon : MonoBehaviour
     /// </summary>
     public Creature AddMonsterToParty(PartyComponent party, MonsterClass type, int level, BattleSlot slot)
     {
-        throw new NotImplementedException();
+        var monster = new Monster(type, level);
+        party.Party.SetMember(slot, monster);
+        monster.Object = new GameObject(monster.Name);
+        monster.Object.transform.parent = party.transform;
+        monster.Object.transform.localPosition = party.GetComponent<MonsterController>().PartyPosition(slot.Row, slot.Position);
+        monster.Object.AddComponent<Billboard>();
+        return monster;
     }
 }

@@ -8,14 +8,22 @@ using UnityEngine;
 public class InteractiveObject : MonoBehaviour
 {
     protected BlockGridManager m_grid;
+    private GridTransform m_gridTransform;
 
     protected void Start()
     {
-        throw new NotImplementedException();
+        m_gridTransform = GetComponent<GridTransform>();
+        m_grid = Dungeon.Instance.GetComponent<BlockGridManager>();
+        m_grid.Register(m_gridTransform);
     }
 
     void OnDestroy()
     {
+        // The GridTransform may be destroyed first, so the one registered is kept.
+        if (null != m_grid)
+        {
+            m_grid.Unregister(m_gridTransform);
+        }
     }
 
     /// <summary>

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -13,6 +12,7 @@ public class MonsterController : MonoBehaviour
     /// </summary>
     public virtual Vector3 PartyPosition(BattleRow battleRow, BattlePosition battlePos)
     {
-        throw new NotImplementedException();
+        // Left, Center and Right sit 0.3 apart across; the front row is 0.3 ahead of the back.
+        return new Vector3(((int)battlePos - 2) * 0.3f, 0, battleRow == BattleRow.Front ? 0.15f : -0.15f);
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -19,6 +18,17 @@ public class MonsterWander : MonoBehaviour
 
     void UpdateTurn()
     {
-        throw new NotImplementedException();
+        var mover = GetComponent<BlockMoveController>();
+        var grid = Dungeon.Instance.GetComponent<BlockGridManager>();
+        for (var dir = GridDirection.North; dir <= GridDirection.West; ++dir)
+        {
+            Point cell = mover.GridTransform.Position + GridTransform.DirectionToPoint(dir);
+            if (grid.FindObjects(cell, GameManager.Layers.CreatureMask).Exists(o => o.CompareTag("Player")))
+            {
+                mover.TurnTo(dir);
+                return;
+            }
+        }
+        mover.MoveTo((GridDirection)MyRandom.Range(0, 4));
     }
 }

@@ -6,6 +6,10 @@ using UnityEngine;
 /// </summary>
 public class PlayerHud : MonoBehaviour
 {
+    private const int LogLines = 3;
+    private static readonly string[] s_moves = { "Forward", "Right", "Back", "Left" };
+    private float m_y;
+
     public Party Party
     {
         get { return GetComponent<PartyComponent>().Party; }
@@ -13,6 +17,58 @@ public class PlayerHud : MonoBehaviour
 
     public void Reset()
     {
-        throw new NotImplementedException();
+    }
+
+    void OnGUI()
+    {
+        m_y = 0;
+        foreach (var c in Party.ActiveMembers)
+        {
+            GUI.Label(NextLine(), string.Format("{0} HP {1}/{2} MP {3}/{4}", c.Name, c.Stats.HP, c.Stats.MaxHP, c.Stats.MP, c.Stats.MaxMP));
+        }
+        if (string.Empty != MessageLog.Status)
+        {
+            GUI.Label(NextLine(), MessageLog.Status);
+        }
+        var log = MessageLog.Messages;
+        for (int i = Math.Max(0, log.Count - LogLines); i < log.Count; ++i)
+        {
+            GUI.Label(NextLine(), log[i].Text);
+        }
+
+        if (TurnManager.Instance.Mode != TurnManager.TurnModes.Battle)
+        {
+            // PlayerController's moves are relative to the facing: North steps forward.
+            var pc = GetComponent<PlayerController>();
+            for (int i = 0; i < s_moves.Length; ++i)
+            {
+                if (GUI.Button(NextLine(), s_moves[i]))
+                {
+                    pc.ActMove((GridDirection)i);
+                }
+            }
+            if (GUI.Button(NextLine(), "Turn Left"))
+            {
+                pc.ActTurn(-1);
+            }
+            if (GUI.Button(NextLine(), "Turn Right"))
+            {
+                pc.ActTurn(1);
+            }
+            if (GUI.Button(NextLine(), "Wait"))
+            {
+                pc.ActIdle();
+            }
+            if (GUI.Button(NextLine(), "Map"))
+            {
+                GetComponent<MapUI>().enabled ^= true;
+            }
+        }
+    }
+
+    private Rect NextLine()
+    {
+        m_y += GameUI.ButtonHeight;
+        return new Rect(0, m_y, 4 * GameUI.ButtonWidth, GameUI.ButtonHeight);
     }
 }
