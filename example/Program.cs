@@ -73,7 +73,7 @@ public static partial class Program
         turns.gameObject.SetActive(true);
 
         var main = AddCamera("Main Camera");
-        main.tag = "MainCamera";
+        main.gameObject.tag = "MainCamera";
         var transition = main.gameObject.AddComponent<CameraTransitionManager>();
         main.gameObject.AddComponent<CameraShake>();
         transition.SecondCamera = AddCamera("Second Camera");

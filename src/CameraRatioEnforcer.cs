@@ -12,10 +12,10 @@ public class CameraRatioEnforcer : MonoBehaviour
     {
         set
         {
-            Rect r = camera.rect;
+            Rect r = GetComponent<Camera>().rect;
             r.x = value.x;
             r.y = value.y;
-            camera.rect = r;
+            GetComponent<Camera>().rect = r;
         }
     }
 }
