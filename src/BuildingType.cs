@@ -16,13 +16,19 @@ public class BuildingType : ScriptableObject
     /// </summary>
     public string BuildingClass;
 
+    /// <summary>
+    /// The asset's name.
+    /// </summary>
     public string Name
     {
         get { return name; }
     }
 
+    /// <summary>
+    /// The type of that name from Buildings/, or null.
+    /// </summary>
     public static BuildingType FindType(string name)
     {
-        throw new NotImplementedException();
+        return Resources.Load<BuildingType>("Buildings/" + name);
     }
 }

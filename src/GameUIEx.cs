@@ -11,6 +11,19 @@ public static class GameUIEx
     /// </summary>
     public static string GetTreasureDescription(TownResources resources, List<Item> items = null, int xp = 0)
     {
-        throw new NotImplementedException();
+        List<string> lines = new List<string>();
+        if (null != resources)
+        {
+            lines.Add(resources.Gold + " gold");
+        }
+        if (null != items)
+        {
+            lines.AddRange(items.ConvertAll(item => item.Name));
+        }
+        if (0 != xp)
+        {
+            lines.Add(xp + " XP");
+        }
+        return string.Join("\n", lines);
     }
 }

@@ -20,13 +20,22 @@ public class Town
     public List<Building> Buildings = new List<Building>();
     public List<Creature> Heroes = new List<Creature>();
 
+    /// <summary>
+    /// Pays the type's first cost and puts a new building of its class into the lot.
+    /// </summary>
     public Building ConstructBuilding(BuildingType type, int lot)
     {
-        throw new NotImplementedException();
+        Game.World.Resources -= type.Costs[0];
+        Building building = (Building)Activator.CreateInstance(Type.GetType(type.BuildingClass), this, type);
+        Buildings[lot] = building;
+        return building;
     }
 
+    /// <summary>
+    /// The members of a party come back to the town's heroes.
+    /// </summary>
     public void DisassembleParty(IEnumerable<Creature> members)
     {
-        throw new NotImplementedException();
+        Heroes.AddRange(members);
     }
 }

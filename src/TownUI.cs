@@ -2,20 +2,47 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The town screen: a button for each lot.
+/// The town screen: the world's gold and a button for each lot.
 /// </summary>
 public class TownUI : MonoBehaviour
 {
     public Town Town;
     public Transform[] LotLocation;
 
-    public bool UpgradeBuilding(Building building)
+    void OnGUI()
     {
-        throw new NotImplementedException();
+        GUI.Label(new Rect(4, 4, 200, 20), "Gold: " + Game.World.Resources.Gold);
+        // The lots wait while a building's dialog is open.
+        GUI.enabled = 0 == FindObjectsOfType(typeof(BuildingDialogUI)).Length;
+        for (int i = 0; i < Town.Buildings.Count; ++i)
+        {
+            Building building = Town.Buildings[i];
+            if (GUI.Button(new Rect(4, 28 + 28 * i, 120, 24), building.Type.Name))
+            {
+                building.OnSelected(this);
+            }
+        }
     }
 
+    /// <summary>
+    /// Pays the next level's cost and raises the level, when the building can be upgraded.
+    /// </summary>
+    public bool UpgradeBuilding(Building building)
+    {
+        if (!building.CanUpgrade())
+        {
+            return false;
+        }
+        Game.World.Resources -= building.Type.Costs[building.Level + 1];
+        ++building.Level;
+        return true;
+    }
+
+    /// <summary>
+    /// Puts an object for the building, named after its type, at the location.
+    /// </summary>
     public void InstantiateBuilding(Building building, Transform location)
     {
-        throw new NotImplementedException();
+        new GameObject(building.Type.Name).transform.position = location.position;
     }
 }
