@@ -46,8 +46,8 @@ public static partial class Program
 
     /// <summary>
     /// Builds the dungeon: a 6×6 grid split by a wall along y = 2.5 with a gap at x = 3; the
-    /// parties start at (1, 1) and (2, 1) facing north, the monster groups wander from (1, 5) and
-    /// (4, 5); cell (4, 0) is left free for a chest.
+    /// parties start at (1, 1) and (2, 1) facing north, the monster groups wander from (1, 5), (4, 5)
+    /// and, the boss, (0, 4); cell (4, 0) is left free for a chest.
     /// </summary>
     public static void BuildDungeon()
     {
@@ -69,6 +69,7 @@ public static partial class Program
 
         var turns = Inactive("TurnManager", 0).AddComponent<TurnManager>();
         turns.Dialog = Resources.Load<AdventureDialogUI>("Dialogs/AdventureDialog");
+        turns.LevelUpDialog = Resources.Load<LevelUpDialogUI>("Dialogs/LevelUpDialog");
         turns.GetComponent<BattleManager>().DefaultWeapon = Resources.Load<Weapon>("Items/Fists");
         turns.gameObject.SetActive(true);
 
@@ -80,6 +81,7 @@ public static partial class Program
         transition.SecondCamera.enabled = false;
         transition.TransitionSpeed = 2;
 
+        Game.World.Towns.Add(new Town() { Name = "Home" });
         var classes = Resources.LoadAll("Classes", typeof(CharacterClass)).Cast<CharacterClass>().ToList();
         for (int i = 0; i < 2; ++i)
         {
@@ -93,18 +95,20 @@ public static partial class Program
             party.GetComponent<MapUI>().PlayerTransform = party.GetComponent<GridTransform>();
             party.SetActive(true);
             d.Players.Add(party.transform);
+            Game.World.Parties.Add(new WorldParty() { Party = party.GetComponent<PartyComponent>().Party });
         }
 
-        var monsters = new[] { "Monsters/Slime", "Monsters/Goblin Shaman" };
-        for (int i = 0; i < 2; ++i)
+        var monsters = new[] { "Monsters/Slime", "Monsters/Goblin Shaman", "Monsters/Dragon" };
+        for (int i = 0; i < 3; ++i)
         {
-            var group = Group("Monsters " + (i + 1), 1 + 3 * i, 5, typeof(MonsterWander), typeof(MonsterController));
-            group.GetComponent<MonsterWander>().GroupType = (MonsterGroupType)i;
+            var group = Group("Monsters " + (i + 1), new[] { 1, 4, 0 }[i], new[] { 5, 5, 4 }[i], typeof(MonsterWander), 2 == i ? typeof(BossController) : typeof(MonsterController));
+            group.GetComponent<MonsterWander>().GroupType = 1 == i ? MonsterGroupType.Small : MonsterGroupType.Normal;
             group.SetActive(true);
-            for (int j = 0; j < 2 - i; ++j)
+            for (int j = 0; j < (0 == i ? 2 : 1); ++j)
             {
                 var slot = new BattleSlot() { Row = BattleRow.Front, Position = (BattlePosition)(1 + 2 * j) };
-                d.AddMonsterToParty(group.GetComponent<PartyComponent>(), Resources.Load<MonsterClass>(monsters[i]), 1, slot);
+                var type = Resources.Load<MonsterClass>(monsters[i]);
+                d.AddMonsterToParty(group.GetComponent<PartyComponent>(), type, type.Level, slot);
             }
         }
 

@@ -43,11 +43,11 @@ public class Party
     public Creature[] Members = new Creature[6];
 
     /// <summary>
-    /// How many slots hold a creature.
+    /// How many slots the party has.
     /// </summary>
     public int NumMembers
     {
-        get { return ActiveMembers.Count(); }
+        get { return Members.Length; }
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -9,14 +10,19 @@ public class PlayerHud : MonoBehaviour
     private const int LogLines = 3;
     private static readonly string[] s_moves = { "Forward", "Right", "Back", "Left" };
     private float m_y;
+    private Creature m_character;
 
     public Party Party
     {
         get { return GetComponent<PartyComponent>().Party; }
     }
 
+    /// <summary>
+    /// Drops the pending battle choice.
+    /// </summary>
     public void Reset()
     {
+        m_character = null;
     }
 
     void OnGUI()
@@ -62,6 +68,42 @@ public class PlayerHud : MonoBehaviour
             if (GUI.Button(NextLine(), "Map"))
             {
                 GetComponent<MapUI>().enabled ^= true;
+            }
+        }
+        else
+        {
+            BattleCommands(TurnManager.Instance.BattleManager);
+        }
+    }
+
+    /// <summary>
+    /// A button for each combat skill and usable item of the party's character whose turn it is.
+    /// </summary>
+    private void BattleCommands(BattleManager manager)
+    {
+        m_character = null != manager && null != manager.ActiveCharacter && manager.ActiveCharacter.Party == Party ? manager.ActiveCharacter : null;
+        if (null == m_character)
+        {
+            return;
+        }
+        foreach (var skill in m_character.Skills)
+        {
+            if (SkillType.Adventure != skill.Type && !(skill is PassiveSkill) && skill.CanExecute(m_character) && GUI.Button(NextLine(), skill.Name) && null != m_character)
+            {
+                Reset();
+                manager.Command(skill);
+            }
+        }
+        foreach (var item in Game.Inventory.OfType<UsableItem>().ToList())
+        {
+            if (GUI.Button(NextLine(), item.Name) && null != m_character)
+            {
+                var use = ScriptableObject.CreateInstance<UseItemSkill>();
+                use.Message = string.Empty;
+                use.Item = item;
+                Game.Inventory.Remove(item);
+                Reset();
+                manager.Command(use);
             }
         }
     }

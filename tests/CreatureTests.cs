@@ -30,7 +30,7 @@ public class CreatureTests : TestScene
 
         party.Members[1].Status = CreatureStatus.Dead;
         party.Members[4] = null;
-        Assert.Equal(5, party.NumMembers);
+        Assert.Equal(6, party.NumMembers);
         Assert.Equal(4, party.NumLivingMembers);
         Assert.Equal(5, party.ActiveMembers.Count());
         Assert.DoesNotContain(party.Members[1], party.LivingMembers.Reverse());

@@ -1,0 +1,170 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests : TestScene
+{
+    private static void Act(string caption, int frames = 60)
+    {
+        Host.Click(caption);
+        Host.Run(frames);
+    }
+
+    private static GameObject Put(string name, int x, int y, GridDirection dir)
+    {
+        var g = GameObject.Find(name);
+        var gt = g.GetComponent<GridTransform>();
+        gt.Position = new Point(x, y);
+        gt.Direction = dir;
+        g.transform.position = new Vector3(x, 0, y);
+        g.transform.rotation = GridTransform.DirectionToQuaternion(dir);
+        return g;
+    }
+
+    // The dungeon with one monster group, at (x, y) facing dir; the other groups are taken out.
+    private static GameObject Only(string group, int x, int y, GridDirection dir)
+    {
+        Program.BuildDungeon();
+        foreach (var name in new[] { "Monsters 1", "Monsters 2", "Monsters 3" }.Where(n => n != group))
+        {
+            GameObject.Find(name).SetActive(false);
+        }
+        return Put(group, x, y, dir);
+    }
+
+    private static Party PartyOf(string name)
+    {
+        return GameObject.Find(name).GetComponent<PartyComponent>().Party;
+    }
+
+    // A battle that Party 1 starts against the group in front of it.
+    private static BattleManager Battle(string group)
+    {
+        Only(group, 1, 2, GridDirection.South);
+        Act("Wait");
+        return TurnManager.Instance.BattleManager;
+    }
+
+    [Fact]
+    public void BattleStartsWhenEitherSideFacesTheOtherButNotThroughAWall()
+    {
+        Only("Monsters 1", 1, 3, GridDirection.South);
+        Put("Party 1", 1, 2, GridDirection.North);
+        Act("Wait");
+        Assert.Equal(TurnManager.TurnModes.Adventure, TurnManager.Instance.Mode);
+
+        Put("Party 1", 0, 3, GridDirection.East);
+        Act("Wait");
+        var battle = TurnManager.Instance.BattleManager;
+        Assert.Equal(new[] { "Monsters 1" }, battle.EnemyObjects.Select(o => o.name));
+        Assert.Same(PartyOf("Party 1"), battle.ActiveCharacter.Party);
+        Assert.DoesNotContain(MessageLog.Messages, m => m.Text.StartsWith("Slime"));
+    }
+
+    [Fact]
+    public void MonstersThatStartTheBattleActFirst()
+    {
+        Only("Monsters 1", 0, 1, GridDirection.East);
+        Act("Wait");
+        Assert.Contains(MessageLog.Messages, m => m.Text.StartsWith("Slime"));
+        Assert.NotNull(TurnManager.Instance.BattleManager.ActiveCharacter);
+    }
+
+    [Fact]
+    public void SmallGroupSidelinesAPartyWhichRejoinsTheNextSmallBattle()
+    {
+        Only("Monsters 2", 1, 2, GridDirection.South);
+        Act("Wait");
+        Assert.Equal(TurnManager.TurnModes.Adventure, TurnManager.Instance.Mode);
+        Assert.False(GameObject.Find("Party 1").GetComponent<PlayerController>().enabled);
+        Assert.Equal("Party 2", Dungeon.Instance.GetActivePlayer().name);
+
+        Put("Monsters 2", 2, 2, GridDirection.South);
+        Act("Wait");
+        var battle = TurnManager.Instance.BattleManager;
+        Assert.Equal(new[] { "Party 2", "Party 1" }, battle.PlayerObjects.Select(o => o.name));
+        Assert.True(GameObject.Find("Party 1").GetComponent<PlayerController>().enabled);
+    }
+
+    [Fact]
+    public void HudCommandsWinTheBattleAndOkGivesTheReward()
+    {
+        Game.Inventory.Add(Resources.Load<Item>("Items/Mana Potion"));
+        Battle("Monsters 1");
+        var party = PartyOf("Party 1");
+        Assert.Contains("[Attack]", Host.Screen);
+        Assert.Contains("[Mana Potion]", Host.Screen);
+        Act("Mana Potion");
+        Assert.Empty(Game.Inventory);
+
+        for (int i = 0; i < 100 && TurnManager.TurnModes.Battle == TurnManager.Instance.Mode; ++i)
+        {
+            Act("Attack", 20);
+        }
+        Assert.Contains(Host.Screen, l => l.Contains("Victory!"));
+        Act("Ok");
+        Assert.True(Game.World.Resources.Gold > 0);
+        Assert.All(party.ActiveMembers, c => Assert.Equal(1, ((Character)c).Info.Values["Victories"]));
+        Assert.Contains(party.LivingMembers, c => ((Character)c).XP > 0);
+        Assert.Null(GameObject.Find("Monsters 1"));
+    }
+
+    [Fact]
+    public void EventsRunInDelayOrderAndAnEffectHoldsTheBattle()
+    {
+        var battle = Battle("Monsters 1");
+        foreach (var text in new[] { "late", "early", "later" })
+        {
+            battle.AddEvent(new BattleEventMessage(null, text, Color.white), "early" == text ? -100 : 5);
+        }
+        Host.Run(3);
+        Assert.Equal(new[] { "early", "late", "later" }, MessageLog.Messages.Skip(MessageLog.Messages.Count - 3).Select(m => m.Text));
+
+        battle.AddAction(Object.Instantiate(Resources.Load<GameObject>("Effects/Flash")));
+        battle.Command(Resources.Load<Skill>("Skills/Attack"));
+        Host.Run(10);
+        Assert.Null(battle.ActiveCharacter);
+        Host.Run(30);
+        Assert.NotNull(battle.ActiveCharacter);
+    }
+
+    [Fact]
+    public void LosingToTheBossEndsTheAdventure()
+    {
+        Battle("Monsters 3");
+        var party = PartyOf("Party 1");
+        var members = party.ActiveMembers.Cast<Character>().ToList();
+        members.ForEach(c => c.Stats.HP = 1);
+        for (int i = 0; i < 50 && GameMode.Adventure == Game.CurrentMode; ++i)
+        {
+            Act("Attack", 20);
+        }
+        Assert.All(members, c => Assert.Equal(1, c.Info.Values["Defeats"]));
+        Assert.Equal(GameMode.World, Game.CurrentMode);
+        Assert.Equal(members.Cast<Creature>(), Game.World.Towns[0].Heroes);
+        Assert.Empty(party.ActiveMembers);
+    }
+
+    [Fact]
+    public void GiveRewardSplitsXpRoundingUpAndShowsTheLevelUp()
+    {
+        Program.BuildDungeon();
+        Host.Run(1);
+        var members = PartyOf("Party 1").ActiveMembers.Cast<Character>().ToList();
+        members[0].Class.XpModifier = 150;
+        members[1].Status = CreatureStatus.Dead;
+        members[2].XP = members[2].NextLevelXP - 5;
+        TurnManager.Instance.GiveReward(new TownResources() { Gold = 10 }, new List<Item>(), 9, false);
+
+        Assert.Equal(members[0].Class == members[2].Class ? 7 : 5, members[2].XP - (members[2].NextLevelXP - 5));
+        Assert.Equal(members[0].Class.XpModifier * 5 / 100, members[0].XP);
+        Assert.Equal(0, members[1].XP);
+        Assert.All(PartyOf("Party 2").ActiveMembers, c => Assert.Equal(0, ((Character)c).XP));
+        Assert.Equal(2, Game.Fame);
+        Assert.Equal(10, Dungeon.Instance.Treasure.Resources.Gold);
+        Host.Run(1);
+        Act("Ok");
+        Assert.Equal(2, members[2].Level);
+    }
+}
