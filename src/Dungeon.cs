@@ -50,7 +50,7 @@ public class Dungeon : MonoBehaviour
         monster.Object = new GameObject(monster.Name);
         monster.Object.transform.parent = party.transform;
         monster.Object.transform.localPosition = party.GetComponent<MonsterController>().PartyPosition(slot.Row, slot.Position);
-        monster.Object.AddComponent<Billboard>();
+        new GameObject("Sprite").AddComponent<Billboard>().transform.parent = monster.Object.transform;
         return monster;
     }
 }

@@ -133,6 +133,7 @@ public class BattleTests : TestScene
     public void LosingToTheBossEndsTheAdventure()
     {
         Battle("Monsters 3");
+        Assert.Equal(new Vector3(0, 0, 0.1f), PartyOf("Monsters 3").Members[0].Object.transform.localPosition);
         var party = PartyOf("Party 1");
         var members = party.ActiveMembers.Cast<Character>().ToList();
         members.ForEach(c => c.Stats.HP = 1);
@@ -166,5 +167,135 @@ public class BattleTests : TestScene
         Host.Run(1);
         Act("Ok");
         Assert.Equal(2, members[2].Level);
+    }
+
+    private static List<Creature> L(params Creature[] c)
+    {
+        return c.ToList();
+    }
+
+    [Fact]
+    public void WeaponSkillFallsBackToFistsScoresMasteryCriticalsAndRedirects()
+    {
+        var battle = Battle("Monsters 1");
+        var slimes = PartyOf("Monsters 1").ActiveMembers.ToList();
+        var warrior = Character.CreateRandomPlayer(1, new List<CharacterClass> { Resources.Load<CharacterClass>("Classes/Warrior") });
+        PartyOf("Party 1").Add(warrior);
+        var fists = Resources.Load<WeaponClass>("Items/Classes/Unarmed");
+        var sword = Resources.Load<Weapon>("Items/Short Sword");
+        fists.Miss = sword.WeaponClass.Miss = 0;
+        var attack = Resources.Load<Skill>("Skills/Attack");
+
+        attack.Execute(battle, 1, warrior, L(slimes[0]));
+        Assert.Equal(slimes[0].Stats.MaxHP - (warrior.Stats.Attack + fists.Attack - slimes[0].Stats.Defense), slimes[0].Stats.HP);
+
+        Resources.Load<WeaponMasterySkill>("Skills/Sword Mastery").CriticalChance = 1;
+        warrior.Equipment.SetItem(EquipmentSlots.MainHand, sword);
+        slimes[0].Status = CreatureStatus.Dead;
+        attack.Execute(battle, 1, warrior, L(slimes[0]));
+        Assert.True(slimes[1].Stats.HP < slimes[1].Stats.MaxHP);
+        Assert.Contains(MessageLog.Messages, m => "Critical hit!" == m.Text);
+        Assert.Equal(0.5f, Camera.main.GetComponent<CameraShake>().Duration);
+    }
+
+    [Fact]
+    public void ReplicateAndSummonFillFreeSlotsAndJoinTheBattle()
+    {
+        var battle = Battle("Monsters 1");
+        var slime = PartyOf("Monsters 1").Members[0];
+        var all = ScriptableObject.CreateInstance<Skill>();
+        all.Targeting = SkillTargetingMode.All | SkillTargetingMode.Enemy;
+        var hero = PartyOf("Party 1").Members[0];
+
+        Resources.Load<Skill>("Skills/Split").Execute(battle, 1, slime, L(slime));
+        Assert.Equal(3, battle.SelectTarget(hero, all).Count);
+        var summon = Resources.Load<SummonSkill>("Skills/Call Slime");
+        summon.MonsterCount = 5;
+        summon.Execute(battle, 1, slime, L(slime));
+        Assert.Equal(6, PartyOf("Monsters 1").ActiveMembers.Count());
+        Assert.Equal(6, battle.SelectTarget(hero, all).Count);
+        Assert.All(PartyOf("Monsters 1").ActiveMembers, m => Assert.Same(GameObject.Find("Monsters 1").transform, m.Object.transform.parent));
+    }
+
+    [Fact]
+    public void SupportSkillsRestoreStageBuffAndUseItems()
+    {
+        var battle = Battle("Monsters 1");
+        var hero = PartyOf("Party 1").Members[0];
+        var slime = PartyOf("Monsters 1").Members[0];
+        hero.Stats.MP = hero.Stats.MaxMP - 1;
+        Resources.Load<Skill>("Skills/Meditate").Execute(battle, 1, hero, L(hero));
+        Assert.Equal(hero.Stats.MaxMP, hero.Stats.MP);
+        Assert.Equal(hero.Name + " restores 1 MP", MessageLog.Messages.Last().Text);
+
+        Resources.Load<Skill>("Skills/Enrage").Execute(battle, 1, slime, L(slime));
+        Assert.Equal(2, battle.Stage);
+
+        hero.Stats.MP = 0;
+        var potion = ScriptableObject.CreateInstance<UseItemSkill>();
+        potion.Item = Resources.Load<UsableItem>("Items/Mana Potion");
+        potion.Execute(battle, 1, hero, L(hero));
+        Assert.InRange(hero.Stats.MP, System.Math.Min(8, hero.Stats.MaxMP), System.Math.Min(12, hero.Stats.MaxMP));
+
+        hero.Stats.MP = 0;
+        Resources.Load<Skill>("Skills/Clarity").Execute(battle, 2, hero, L(hero));
+        Assert.Equal(4, hero.Buffs.Single().Duration);
+        Host.Run(5);
+        Assert.True(hero.Stats.MP > 0);
+
+        Resources.Load<Skill>("Skills/Teach Meditation").Execute(battle, 1, hero, L(slime));
+        Assert.Contains(slime.Skills, s => "Meditate" == s.Name);
+    }
+
+    [Fact]
+    public void StunDelaysByStunTimeAndAddsTheStatusUnlessImmune()
+    {
+        Resources.Load<MonsterClass>("Monsters/Slime").BaseStats.MaxHP = 999;
+        var battle = Battle("Monsters 1");
+        var slimes = PartyOf("Monsters 1").ActiveMembers.ToList();
+        var bash = Resources.Load<StunSkill>("Skills/Shield Bash");
+        bash.StunTime = 1000;
+        bash.Execute(battle, 1, PartyOf("Party 1").Members[0], slimes);
+        Assert.All(slimes, s => Assert.Equal("Stunned", s.Buffs.Single().StatusSkill.Name));
+
+        for (int i = 0; i < 6; ++i)
+        {
+            Act("Attack", 40);
+        }
+        Assert.DoesNotContain(MessageLog.Messages, m => m.Text.StartsWith("Slime"));
+
+        var dragon = new Monster(Resources.Load<MonsterClass>("Monsters/Dragon"), 3);
+        bash.Execute(battle, 1, PartyOf("Party 1").Members[0], L(dragon));
+        Assert.Empty(dragon.Buffs);
+        Assert.Equal("Dragon cannot be stunned", MessageLog.Messages.Last().Text);
+    }
+
+    [Fact]
+    public void SpawnActionPlacesEffectsOnScreenCharactersAndMonsters()
+    {
+        var battle = Battle("Monsters 1");
+        var player = Dungeon.Instance.GetActivePlayer();
+        var hero = PartyOf("Party 1").Members[0];
+        var slime = PartyOf("Monsters 1").Members[0];
+        var bash = Resources.Load<StunSkill>("Skills/Shield Bash");
+        var meditate = Resources.Load<RestoreMpSkill>("Skills/Meditate");
+        meditate.Action = bash.Action;
+        float camY = Camera.main.transform.position.y;
+
+        bash.Execute(battle, 1, hero, L(slime));
+        Vector3 front = player.position + player.forward * 0.3f;
+        Assert.Equal(new Vector3(front.x, camY, front.z), Effects().Last().transform.position);
+        meditate.Execute(battle, 1, hero, L(hero));
+        Assert.Equal(new Vector3(front.x, camY, front.z), Effects().Last().transform.position);
+
+        bash.Action.GetComponent<BattleAction>().ActionTarget = BattleActionTarget.TargetGround;
+        bash.Execute(battle, 1, hero, L(slime));
+        Vector3 ground = slime.Object.transform.GetChild(0).position - player.forward * 0.05f;
+        Assert.Equal(new Vector3(ground.x, 0, ground.z), Effects().Last().transform.position);
+    }
+
+    private static List<BattleAction> Effects()
+    {
+        return Object.FindObjectsOfType(typeof(BattleAction)).Cast<BattleAction>().ToList();
     }
 }

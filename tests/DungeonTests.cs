@@ -158,7 +158,7 @@ public class DungeonTests : TestScene
         cam.GetComponent<BlockCameraController>().BattleOffset = 2;
         Act("Turn Right");
         Assert.Equal(0.5f, Vector3.Distance(cam.position, A.position), 3);
-        var monster = GameObject.Find("Monsters 1").GetComponent<PartyComponent>().Party.Members[0].Object.transform;
+        var monster = GameObject.Find("Monsters 1").GetComponent<PartyComponent>().Party.Members[0].Object.transform.GetChild(0);
         Assert.True(Vector3.Distance(cam.forward, monster.forward) < 1e-4f);
         TurnManager.Instance.Mode = TurnManager.TurnModes.Battle;
         Host.Run(100);
