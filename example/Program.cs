@@ -47,7 +47,7 @@ public static partial class Program
     /// <summary>
     /// Builds the dungeon: a 6×6 grid split by a wall along y = 2.5 with a gap at x = 3; the
     /// parties start at (1, 1) and (2, 1) facing north, the monster groups wander from (1, 5), (4, 5)
-    /// and, the boss, (0, 4); cell (4, 0) is left free for a chest.
+    /// and, the boss, (0, 4); a chest stands at (4, 0).
     /// </summary>
     public static void BuildDungeon()
     {
@@ -112,6 +112,18 @@ public static partial class Program
             }
         }
 
+        var chest = Inactive("Chest", (int)GameManager.Layers.Item);
+        var place = chest.AddComponent<GridTransform>();
+        place.Position = new Point(4, 0);
+        place.InteractiveOnlyCollision = true;
+        chest.AddComponent<BoxCollider>().center = new Vector3(0, 0.5f, 0);
+        chest.AddComponent<AudioSource>();
+        var treasure = chest.AddComponent<Treasure>();
+        treasure.SoundOpened = new AudioClip();
+        treasure.ChooseTreasure(2, 1);
+        chest.SetActive(true);
+
+        turns.OnEndAdventure = result => MessageLog.AddMessage("The adventure is over: " + result);
         Game.SetMode(GameMode.Adventure);
     }
 

@@ -29,4 +29,15 @@ public class FlowController : MonoBehaviour
     {
         Instance = this;
     }
+
+    /// <summary>
+    /// The adventure's turns run only while the game is in the dungeon.
+    /// </summary>
+    void GameModeChanged()
+    {
+        if (TurnManager.Instance)
+        {
+            TurnManager.Instance.enabled = GameMode.Adventure == Game.CurrentMode;
+        }
+    }
 }

@@ -62,13 +62,24 @@ public class InteractiveObject : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// Reads the cell and facing written by WriteXml.
+    /// </summary>
     public virtual void ReadXml(XmlReader reader)
     {
-        throw new NotImplementedException();
+        var grid = GetComponent<GridTransform>();
+        grid.Position = new Point(reader.Read<int>(), reader.Read<int>());
+        grid.Direction = (GridDirection)reader.Read<int>();
     }
 
+    /// <summary>
+    /// Writes the cell and facing.
+    /// </summary>
     public virtual void WriteXml(XmlWriter writer)
     {
-        throw new NotImplementedException();
+        var grid = GetComponent<GridTransform>();
+        writer.Write(grid.Position.X);
+        writer.Write(grid.Position.Y);
+        writer.Write((int)grid.Direction);
     }
 }

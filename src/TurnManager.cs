@@ -718,7 +718,7 @@ public class TurnManager : MonoBehaviour
         d.Text = prefix;
         if (prefix != string.Empty)
         {
-            d.Title += "\n";
+            d.Text += "\n";
         }
         // The treasure text comes after the prefix, then the suffix; rewards are given only when
         // the dialog is answered.

@@ -118,6 +118,7 @@ public class DungeonTests : TestScene
         var far = GameObject.Find("Monsters 2").GetComponent<GridTransform>();
         near.Position = new Point(0, 1);
         far.Position = new Point(4, 4);
+        far.transform.position = new Vector3(4, 0, 4);
         TurnManager.Instance.Paused = true;
         Host.Frame();
         Game.BroadcastMessage("UpdateTurn");
