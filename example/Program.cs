@@ -26,6 +26,8 @@ public static partial class Program
             return 1;
         }
 
+        Host.Run(100);
+        Console.WriteLine(string.Join("\n", Host.Screen));
         string line;
         while (null != (line = Console.ReadLine()) && "quit" != line)
         {
