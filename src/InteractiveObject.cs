@@ -58,8 +58,12 @@ public class InteractiveObject : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// A click on the object asks for its interaction.
+    /// </summary>
     public virtual void OnMouseUpAsButton()
     {
+        TurnManager.Instance.ForceInteraction(this);
     }
 
     /// <summary>

@@ -106,7 +106,7 @@ public class DungeonTests : TestScene
         Act("Back");
         Assert.Equal(new[] { "ObjectExited", "PlayerExited", "UpdatePlayerTurn", "BeginTurn", "UpdateTurn", "EndTurn" }, probe.Log);
         probe.Turns = 1;
-        TurnManager.Instance.ForceInteraction(probe);
+        Host.Touch(probe.gameObject);
         Assert.Equal(TurnManager.TurnModes.Interact, TurnManager.Instance.Mode);
     }
 
