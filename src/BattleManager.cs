@@ -162,9 +162,16 @@ public class BattleManager : MonoBehaviour
         }
         else
         {
-            var skills = next.Skills.Where(s => SkillType.Adventure != s.Type && !(s is PassiveSkill) && s.CanExecute(next));
-            Act(next, skills.FromArray());
+            Act(next, UsableSkills(next).FromArray());
         }
+    }
+
+    /// <summary>
+    /// The creature's combat skills that it can use now.
+    /// </summary>
+    public static IEnumerable<Skill> UsableSkills(Creature creature)
+    {
+        return creature.Skills.Where(s => SkillType.Adventure != s.Type && !(s is PassiveSkill) && s.CanExecute(creature));
     }
 
     private bool SideAlive(List<GameObject> side)

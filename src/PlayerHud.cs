@@ -86,9 +86,9 @@ public class PlayerHud : MonoBehaviour
         {
             return;
         }
-        foreach (var skill in m_character.Skills)
+        foreach (var skill in BattleManager.UsableSkills(m_character).ToList())
         {
-            if (SkillType.Adventure != skill.Type && !(skill is PassiveSkill) && skill.CanExecute(m_character) && GUI.Button(NextLine(), skill.Name) && null != m_character)
+            if (GUI.Button(NextLine(), skill.Name))
             {
                 Reset();
                 manager.Command(skill);
@@ -96,7 +96,7 @@ public class PlayerHud : MonoBehaviour
         }
         foreach (var item in Game.Inventory.OfType<UsableItem>().ToList())
         {
-            if (GUI.Button(NextLine(), item.Name) && null != m_character)
+            if (GUI.Button(NextLine(), item.Name))
             {
                 var use = ScriptableObject.CreateInstance<UseItemSkill>();
                 use.Message = string.Empty;
