@@ -78,7 +78,9 @@ public static partial class Program
         var main = AddCamera("Main Camera");
         main.gameObject.tag = "MainCamera";
         var transition = main.gameObject.AddComponent<CameraTransitionManager>();
-        main.gameObject.AddComponent<CameraShake>();
+        var shake = main.gameObject.AddComponent<CameraShake>();
+        shake.Magnitude = 0.05f;
+        shake.Frequency = 40;
         transition.SecondCamera = AddCamera("Second Camera");
         transition.SecondCamera.enabled = false;
         transition.TransitionSpeed = 2;
@@ -91,7 +93,9 @@ public static partial class Program
             party.tag = "Player";
             for (int j = 0; j < 3; ++j)
             {
-                party.GetComponent<PartyComponent>().Party.Add(Character.CreateRandomPlayer(1, classes));
+                var hero = Character.CreateRandomPlayer(1, classes);
+                hero.Equipment.SetItem(EquipmentSlots.MainHand, ItemGenerator.Instantiate(Resources.Load<Weapon>("Items/Short Sword")));
+                party.GetComponent<PartyComponent>().Party.Add(hero);
             }
             party.GetComponent<PlayerHud>().enabled = party.GetComponent<MapUI>().enabled = 0 == i;
             party.GetComponent<MapUI>().PlayerTransform = party.GetComponent<GridTransform>();
@@ -150,7 +154,7 @@ public static partial class Program
     private static Camera AddCamera(string name)
     {
         var cam = new GameObject(name).AddComponent<Camera>();
-        cam.gameObject.AddComponent<BlockCameraController>();
+        cam.gameObject.AddComponent<BlockCameraController>().BattleOffset = 1;
         cam.gameObject.AddComponent<CameraRatioEnforcer>();
         new GameObject("Light").AddComponent<Light>().transform.parent = cam.transform;
         return cam;

@@ -105,7 +105,8 @@ public class BattleManager : MonoBehaviour
     /// </summary>
     public Creature SelectDefaultTarget(Creature executor)
     {
-        return m_waits.Keys.Where(c => c.Party != executor.Party && CreatureStatus.Alive == c.Status).FromArray();
+        var opponents = PlayerObjects.Any(p => null != p && p.GetComponent<PartyComponent>().Party == executor.Party) ? EnemyObjects : PlayerObjects;
+        return m_waits.Keys.Where(c => CreatureStatus.Alive == c.Status && opponents.Any(o => null != o && o.GetComponent<PartyComponent>().Party == c.Party)).FromArray();
     }
 
     /// <summary>
@@ -192,7 +193,7 @@ public class BattleManager : MonoBehaviour
         }
         m_waits[creature] = 100;
 
-        foreach (var buff in creature.Buffs)
+        foreach (var buff in creature.Buffs.Where(b => !b.Ended))
         {
             if (null != buff.StatusSkill && null != buff.StatusExecutor)
             {

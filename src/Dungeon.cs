@@ -33,11 +33,12 @@ public class Dungeon : MonoBehaviour
     }
 
     /// <summary>
-    /// Leaves a tombstone where the active party fell.
+    /// Leaves a tombstone where the party with no living member fell, else under the active party.
     /// </summary>
     public void CreateTombstone()
     {
-        new GameObject("Tombstone").transform.position = GetActivePlayer().position;
+        Transform fallen = Players.Find(p => 0 == p.GetComponent<PartyComponent>().Party.NumLivingMembers);
+        new GameObject("Tombstone").transform.position = (null != fallen ? fallen : GetActivePlayer()).position;
     }
 
     /// <summary>

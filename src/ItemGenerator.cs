@@ -7,13 +7,15 @@ using UnityEngine;
 public static class ItemGenerator
 {
     /// <summary>
-    /// A copy of a random Items/ asset whose Level is in [minLevel, maxLevel], or null if none is;
-    /// the quality does not change the pick.
+    /// A copy of a random Items/ asset whose Level is in [minLevel, maxLevel], or, if none is, of
+    /// the one whose Level is nearest (never the default weapon); the quality does not change the pick.
     /// </summary>
     public static Item GenerateRandomItem(int minLevel, int maxLevel, float quality = 1.0f)
     {
-        Item template = Resources.LoadAll("Items", typeof(Item)).Cast<Item>().Where(i => i.Level >= minLevel && i.Level <= maxLevel).FromArray();
-        return null == template ? null : Instantiate(template);
+        var items = Resources.LoadAll("Items", typeof(Item)).Cast<Item>().Where(i => "Fists" != i.name).ToList();
+        Item template = items.Where(i => i.Level >= minLevel && i.Level <= maxLevel).FromArray()
+            ?? items.OrderBy(i => System.Math.Max(minLevel - i.Level, i.Level - maxLevel)).First();
+        return Instantiate(template);
     }
 
     /// <summary>

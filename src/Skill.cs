@@ -541,10 +541,8 @@ public class Skill : ScriptableObject
 public enum SkillCategory
 {
     None = 0,
-    Attack = 1,
     Healing = 2,
     Magic = 4,
-    Status = 8,
 }
 
 /// <summary>

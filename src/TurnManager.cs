@@ -783,6 +783,9 @@ public class TurnManager : MonoBehaviour
         }
 
         m_mode = TurnModes.Adventure;
+        // The End check runs again only after the beaten group's destroy has taken effect.
+        m_phase = TurnPhases.WaitForCompletion;
+        m_nextPhase = TurnPhases.End;
         m_battleManager.enabled = false;
 
         MessageLog.ClearStatus();

@@ -32,7 +32,7 @@ public class AdventureTests : TestScene
     {
         Program.BuildDungeon();
         Host.Run(1);
-        var members = PartyOf("Party 1").ActiveMembers.Cast<Character>().ToList();
+        var members = PartyOf("Party 2").ActiveMembers.Cast<Character>().ToList();
         var buff = new Buff() { Duration = 5, ModStats = new CreatureState() { Attack = 3 } };
         members[0].AddBuff(buff);
         members[0].StatusEffects = StatusEffects.Stunned;
@@ -59,7 +59,7 @@ public class AdventureTests : TestScene
         Assert.Equal(StatusEffects.None, members[0].StatusEffects);
         Assert.Empty(members[0].Effects);
         Assert.Empty(members[0].Buffs);
-        Assert.Equal(new Vector3(1, 0, 1), GameObject.Find("Tombstone").transform.position);
+        Assert.Equal(new Vector3(2, 0, 1), GameObject.Find("Tombstone").transform.position);
         Assert.Equal(new WorldObject[] { kept }, Game.World.Objects);
         Assert.Equal(GameMode.World, Game.CurrentMode);
         Assert.False(TurnManager.Instance.enabled);
@@ -164,6 +164,8 @@ public class AdventureTests : TestScene
             Assert.InRange(int.Parse(match.Groups[1].Value), 666, 1333);
             Assert.InRange(match.Groups[2].Value.Split(';', System.StringSplitOptions.RemoveEmptyEntries).Length, 0, 3);
         }
+        treasure.ChooseTreasure(16, 3);
+        Assert.Contains("Items=\"Long Sword", Xml(treasure));
     }
 
     private static string Xml(InteractiveObject obj)

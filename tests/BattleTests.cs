@@ -85,6 +85,8 @@ public class BattleTests : TestScene
         var battle = TurnManager.Instance.BattleManager;
         Assert.Equal(new[] { "Party 2", "Party 1" }, battle.PlayerObjects.Select(o => o.name));
         Assert.True(GameObject.Find("Party 1").GetComponent<PlayerController>().enabled);
+        var hero = PartyOf("Party 1").Members[0];
+        Assert.All(Enumerable.Range(0, 20), i => Assert.IsType<Monster>(battle.SelectDefaultTarget(hero)));
     }
 
     [Fact]
@@ -108,6 +110,23 @@ public class BattleTests : TestScene
         Assert.All(party.ActiveMembers, c => Assert.Equal(1, ((Character)c).Info.Values["Victories"]));
         Assert.Contains(party.LivingMembers, c => ((Character)c).XP > 0);
         Assert.Null(GameObject.Find("Monsters 1"));
+        Assert.All(party.ActiveMembers, c => Assert.Equal("Short Sword", c.Equipment.GetItem(EquipmentSlots.MainHand).Name));
+    }
+
+    [Fact]
+    public void BeatingTheBossRemovesItOnceAndTheTurnGoesOn()
+    {
+        Battle("Monsters 3");
+        PartyOf("Monsters 3").Members[0].Stats.HP = 1;
+        for (int i = 0; i < 20 && TurnManager.TurnModes.Battle == TurnManager.Instance.Mode; ++i)
+        {
+            Act("Attack", 20);
+        }
+        Host.Run(5);
+        Assert.Null(GameObject.Find("Monsters 3"));
+        Assert.All(PartyOf("Party 1").ActiveMembers, c => Assert.Equal(1, ((Character)c).Info.Values["Victories"]));
+        Act("Forward");
+        Assert.Equal(new Point(1, 2), GameObject.Find("Party 1").GetComponent<GridTransform>().Position);
     }
 
     [Fact]
@@ -220,6 +239,7 @@ public class BattleTests : TestScene
     [Fact]
     public void SupportSkillsRestoreStageBuffAndUseItems()
     {
+        Resources.Load<MonsterClass>("Monsters/Slime").BaseStats.MaxHP = 999;
         var battle = Battle("Monsters 1");
         var hero = PartyOf("Party 1").Members[0];
         var slime = PartyOf("Monsters 1").Members[0];
@@ -238,13 +258,24 @@ public class BattleTests : TestScene
         Assert.InRange(hero.Stats.MP, System.Math.Min(8, hero.Stats.MaxMP), System.Math.Min(12, hero.Stats.MaxMP));
 
         hero.Stats.MP = 0;
+        int restored = MessageLog.Messages.Count;
         Resources.Load<Skill>("Skills/Clarity").Execute(battle, 2, hero, L(hero));
-        Assert.Equal(4, hero.Buffs.Single().Duration);
-        Host.Run(5);
-        Assert.True(hero.Stats.MP > 0);
+        var buff = hero.Buffs.Single();
+        Assert.Equal(4, buff.Duration);
+        for (int i = 0; i < 18; ++i)
+        {
+            Act("Attack", 20);
+        }
+        // Once at once, then on each of the hero's four turns; once ended it acts no more.
+        Assert.Equal(5, MessageLog.Messages.Skip(restored).Count(m => m.Text.StartsWith(hero.Name + " restores")));
+        Assert.True(buff.Ended);
 
-        Resources.Load<Skill>("Skills/Teach Meditation").Execute(battle, 1, hero, L(slime));
-        Assert.Contains(slime.Skills, s => "Meditate" == s.Name);
+        for (int i = 0; i < 6 && !Host.Screen.Contains("[Teach Meditation]"); ++i)
+        {
+            Act("Attack", 20);
+        }
+        Act("Teach Meditation");
+        Assert.All(PartyOf("Party 1").ActiveMembers, c => Assert.Contains(c.Skills, s => "Meditate" == s.Name));
     }
 
     [Fact]

@@ -156,20 +156,19 @@ public class DungeonTests : TestScene
     {
         Start(5, 5);
         var cam = Camera.main.transform;
-        cam.GetComponent<BlockCameraController>().BattleOffset = 2;
         Act("Turn Right");
         Assert.Equal(0.5f, Vector3.Distance(cam.position, A.position), 3);
         var monster = GameObject.Find("Monsters 1").GetComponent<PartyComponent>().Party.Members[0].Object.transform.GetChild(0);
         Assert.True(Vector3.Distance(cam.forward, monster.forward) < 1e-4f);
         TurnManager.Instance.Mode = TurnManager.TurnModes.Battle;
         Host.Run(100);
-        Assert.InRange(Vector3.Distance(cam.position, A.position), 1.7f, 1.9f);
+        Assert.InRange(Vector3.Distance(cam.position, A.position), 0.9f, 1.0f);
         TurnManager.Instance.Mode = TurnManager.TurnModes.Adventure;
         Dungeon.Instance.Style.Environment.AmbientLight = 2;
         Host.Run(300);
         Assert.Equal(0.5f, Vector3.Distance(cam.position, A.position), 2);
         Assert.Equal(3.5f, cam.FindChild("Light").light.range);
-        cam.GetComponent<CameraShake>().ShakeCamera(0.1f, 50, 0.2f);
+        cam.GetComponent<CameraShake>().ShakeCamera(0.2f);
         var heights = new List<float>();
         for (int i = 0; i < 15; ++i)
         {

@@ -11,7 +11,7 @@ public class ItemTests : TestScene
         Item sword = ItemGenerator.GenerateRandomItem(1, 2);
         Assert.Equal("Short Sword", sword.Name);
         Assert.NotSame(Resources.Load<Item>("Items/Short Sword"), sword);
-        Assert.Null(ItemGenerator.GenerateRandomItem(4, 9, 2.0f));
+        Assert.Equal("Long Sword", ItemGenerator.GenerateRandomItem(4, 9, 2.0f).Name);
         Item potion = ItemGenerator.GenerateRandomItem(0, 0);
         Assert.Equal("Mana Potion", ItemGenerator.DeserializeItem(ItemGenerator.SerializeItem(potion)).Name);
 

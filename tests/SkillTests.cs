@@ -34,6 +34,7 @@ public class SkillTests : TestScene
         Assert.Equal(4, clarity.GetMpCost(warrior));
         Assert.Equal(3, clarity.GetMpCost(mage));
         Assert.Equal(2, meditate.GetMpCost(mage));
+        Assert.Equal(0, Resources.Load<Skill>("Skills/Attack").GetMpCost(mage));
         mage.Stats.MP = 3;
         Assert.True(clarity.CanExecute(mage));
         clarity.PreExecute(null, 1, mage, null);
