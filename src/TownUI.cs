@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The town screen: the world's gold and a button for each lot.
+/// The town screen: the world's gold, a button for each lot and one that ends the turn.
 /// </summary>
 public class TownUI : MonoBehaviour
 {
@@ -11,7 +11,7 @@ public class TownUI : MonoBehaviour
     void OnGUI()
     {
         GUI.Label(new Rect(4, 4, 200, 20), "Gold: " + Game.World.Resources.Gold);
-        // The lots wait while a building's dialog is open.
+        // The lots and the turn wait while a building's dialog is open.
         GUI.enabled = 0 == FindObjectsOfType(typeof(BuildingDialogUI)).Length;
         for (int i = 0; i < Town.Buildings.Count; ++i)
         {
@@ -20,6 +20,10 @@ public class TownUI : MonoBehaviour
             {
                 building.OnSelected(this);
             }
+        }
+        if (GUI.Button(new Rect(4, 28 + 28 * Town.Buildings.Count, 120, 24), "End Turn"))
+        {
+            Game.World.NextTurn();
         }
     }
 

@@ -30,4 +30,19 @@ public class World
     public List<Town> Towns = new List<Town>();
     public List<WorldParty> Parties = new List<WorldParty>();
     public List<WorldObject> Objects = new List<WorldObject>();
+
+    /// <summary>
+    /// Moves the world one turn on: every building of every town has its turn.
+    /// </summary>
+    public void NextTurn()
+    {
+        ++Turn;
+        foreach (Town town in Towns)
+        {
+            foreach (Building building in town.Buildings)
+            {
+                building.UpdateTurn();
+            }
+        }
+    }
 }

@@ -28,6 +28,7 @@ public class TownTests : TestScene
         Press("Guard Tower");
         Assert.Contains("Upgrade: 200 gold", Host.Screen);
         Assert.Contains("[-Farm-]", Host.Screen);
+        Assert.Contains("[-End Turn-]", Host.Screen);
         Game.World.Resources.Gold = 199;
         Host.Frame();
         Assert.Contains("[-Upgrade-]", Host.Screen);
@@ -79,24 +80,21 @@ public class TownTests : TestScene
     }
 
     [Fact]
-    public void UpdateTurnPaysUpkeepAddsProductionAndIncome()
+    public void EndTurnPaysUpkeepAddsProductionAndIncomeAndRenewsRecruits()
     {
-        Game.World.Resources.Gold = 0;
-        m_town.Buildings[1].UpdateTurn();
-        Assert.Equal(-5, Game.World.Resources.Gold);
-        m_town.Buildings[2].Level = 7;
-        m_town.Buildings[2].UpdateTurn();
-        Assert.Equal(15, Game.World.Resources.Gold);
         BuildingTownHall hall = (BuildingTownHall)m_town.Buildings[5];
         var recruits = hall.Recruits;
-        hall.Level = 1;
-        Game.World.Turn = 4;
-        hall.UpdateTurn();
-        Assert.Equal(45, Game.World.Resources.Gold);
+        Press("End Turn");
+        // Tower -5, farm +10, store -4, temple -6, town hall -10 + 20.
+        Assert.Equal(505, Game.World.Resources.Gold);
+        Press("End Turn");
         Assert.Same(recruits, hall.Recruits);
         Assert.Empty(MessageLog.Messages);
-        Game.World.Turn = 6;
-        hall.UpdateTurn();
+        m_town.Buildings[2].Level = 7;
+        hall.Level = 1;
+        Press("End Turn");
+        // The farm's last production, +20; the town hall's income at level 1, +40.
+        Assert.Equal(545, Game.World.Resources.Gold);
         Assert.NotSame(recruits, hall.Recruits);
         Assert.Equal("New Heroes are ready for recruitment", MessageLog.Messages[0].Text);
     }
