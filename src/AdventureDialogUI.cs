@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -30,10 +29,6 @@ public class AdventureDialogUI : UIDialog
             if (GameUI.Button(100 + i * (GameUI.ButtonWidth + GameUI.ButtonSpacing), 220, buttons[i], true))
             {
                 Close();
-                foreach (var line in Text.Split('\n').Where(l => string.Empty != l.Trim()))
-                {
-                    MessageLog.AddMessage(line.Trim());
-                }
                 if (null != OnChoice)
                 {
                     OnChoice(buttons[i].Name);

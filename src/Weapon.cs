@@ -4,9 +4,6 @@
 public enum DamageTypes
 {
     Neutral,
-    Fire,
-    Ice,
-    Lightning,
 }
 
 /// <summary>

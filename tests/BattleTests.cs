@@ -74,6 +74,7 @@ public class BattleTests : TestScene
     [Fact]
     public void SmallGroupSidelinesAPartyWhichRejoinsTheNextSmallBattle()
     {
+        Resources.Load<MonsterClass>("Monsters/Goblin Shaman").BaseStats.MaxHP = 999;
         Only("Monsters 2", 1, 2, GridDirection.South);
         Act("Wait");
         Assert.Equal(TurnManager.TurnModes.Adventure, TurnManager.Instance.Mode);
@@ -87,14 +88,25 @@ public class BattleTests : TestScene
         Assert.True(GameObject.Find("Party 1").GetComponent<PlayerController>().enabled);
         var hero = PartyOf("Party 1").Members[0];
         Assert.All(Enumerable.Range(0, 20), i => Assert.IsType<Monster>(battle.SelectDefaultTarget(hero)));
+        for (int i = 0; i < 6 && (null == battle.ActiveCharacter || battle.ActiveCharacter.Party != hero.Party); ++i)
+        {
+            Act("Attack", 20);
+        }
+        Assert.Same(hero.Party, battle.ActiveCharacter.Party);
+        Assert.Equal("Party 1", Dungeon.Instance.GetActivePlayer().name);
     }
 
     [Fact]
     public void HudCommandsWinTheBattleAndOkGivesTheReward()
     {
         Game.Inventory.Add(Resources.Load<Item>("Items/Mana Potion"));
+        var slime = Resources.Load<MonsterClass>("Monsters/Slime");
+        slime.ItemDropRatePerLevel = 1;
+        slime.DroppableItems.Add(new DroppableItem() { Item = Resources.Load<Item>("Items/Mana Potion"), DropRate = 1 });
+        slime.DroppableItems.Add(new DroppableItem() { Item = Resources.Load<Item>("Items/Long Sword"), DropRate = 0 });
         Battle("Monsters 1");
         var party = PartyOf("Party 1");
+        var slimes = PartyOf("Monsters 1");
         Assert.Contains("[Attack]", Host.Screen);
         Assert.Contains("[Mana Potion]", Host.Screen);
         Act("Mana Potion");
@@ -106,6 +118,9 @@ public class BattleTests : TestScene
         }
         Assert.Contains(Host.Screen, l => l.Contains("Victory!"));
         Act("Ok");
+        // Each slime drops a random item and the potion, never the sword.
+        Assert.Equal(2 * slimes.ActiveMembers.Count(), Game.Inventory.Count);
+        Assert.DoesNotContain(Game.Inventory, i => "Long Sword" == i.Name);
         Assert.True(Game.World.Resources.Gold > 0);
         Assert.All(party.ActiveMembers, c => Assert.Equal(1, ((Character)c).Info.Values["Victories"]));
         Assert.Contains(party.LivingMembers, c => ((Character)c).XP > 0);
@@ -161,6 +176,7 @@ public class BattleTests : TestScene
             Act("Attack", 20);
         }
         Assert.All(members, c => Assert.Equal(1, c.Info.Values["Defeats"]));
+        Assert.All(members, c => Assert.Equal(c.Stats.MaxHP, c.Stats.HP));
         Assert.Equal(GameMode.World, Game.CurrentMode);
         Assert.Equal(members.Cast<Creature>(), Game.World.Towns[0].Heroes);
         Assert.Empty(party.ActiveMembers);

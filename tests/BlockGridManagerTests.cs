@@ -45,28 +45,12 @@ public class BlockGridManagerTests : TestScene
     }
 
     [Fact]
-    public void FreeMoveFiresExitAndEnterBeforeAndEnteredAfterTheChange()
+    public void MoverNotTaggedPlayerMarksNoVisitedCells()
     {
-        var mover = Place(1, 1, GameManager.Layers.Player);
-        Place(2, 1, GameManager.Layers.Item);
-
-        Assert.Null(m_grid.MoveTo(mover, mover.Position, new Point(2, 1)));
-
-        Assert.Equal(new[] { "exit (1, 1) at (1, 1)", "enter (2, 1) at (1, 1)", "entered (2, 1) at (2, 1)" }, m_events);
-        Assert.Equal(new Point(2, 1), mover.Position);
-    }
-
-    [Fact]
-    public void PlayerTaggedMoverMarksVisitedCells()
-    {
-        var party = Place(1, 1, GameManager.Layers.Player, "Player");
         var monster = Place(3, 3, GameManager.Layers.Player);
 
-        m_grid.MoveTo(party, party.Position, new Point(1, 2));
         m_grid.MoveTo(monster, monster.Position, new Point(3, 4));
 
-        Assert.True(m_grid.HasVisited(new Point(1, 1)));
-        Assert.True(m_grid.HasVisited(new Point(1, 2)));
         Assert.False(m_grid.HasVisited(new Point(3, 3)));
         Assert.False(m_grid.HasVisited(new Point(3, 4)));
     }

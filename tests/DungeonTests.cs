@@ -88,6 +88,8 @@ public class DungeonTests : TestScene
         Assert.Equal(new Vector3(1, 0, 1), A.position);
         Assert.Contains("##...", Host.Screen);
         Assert.Contains("#@#..", Host.Screen);
+        Act("Turn Left");
+        Assert.Equal(GridDirection.North, gt.Direction);
     }
 
     [Fact]
@@ -196,5 +198,6 @@ public class DungeonTests : TestScene
         Host.Run(2);
         Assert.Equal(new[] { "Cancel", "Ok" }, choices);
         Assert.DoesNotContain("Hi", Host.Screen);
+        Assert.False(TurnManager.Instance.Paused);
     }
 }

@@ -13,14 +13,6 @@ public class SkillTests : TestScene
         Assert.Equal("Magic Affinity", Assert.IsType<PassiveMagicSkill>(Assert.Single(Skill.GetTraits())).Name);
     }
 
-    private class TargetProbe : Skill
-    {
-        public List<Creature> Pick(Creature executor, SkillTargetingMode targeting, List<Creature> all)
-        {
-            return SelectTargets(null, executor, targeting, all);
-        }
-    }
-
     private static Character Player(string cls)
     {
         return Character.CreateRandomPlayer(1, new List<CharacterClass> { Resources.Load<CharacterClass>("Classes/" + cls) });
@@ -77,14 +69,14 @@ public class SkillTests : TestScene
         }
 
         all[3].Status = CreatureStatus.Dead;
-        var probe = ScriptableObject.CreateInstance<TargetProbe>();
-        Assert.Equal(new[] { all[0] }, probe.Pick(all[0], SkillTargetingMode.Self, all));
-        Assert.Equal(new[] { all[0] }, probe.Pick(all[0], SkillTargetingMode.Friend, all));
-        Assert.Equal(all.Skip(2), probe.Pick(all[0], SkillTargetingMode.All | SkillTargetingMode.Enemy, all));
-        Assert.Equal(all.Take(2), probe.Pick(all[0], SkillTargetingMode.All, all));
-        Assert.Contains(Assert.Single(probe.Pick(all[0], SkillTargetingMode.Random | SkillTargetingMode.Enemy, all)), all.Skip(2));
+        var skill = ScriptableObject.CreateInstance<Skill>();
+        Assert.Equal(new[] { all[0] }, skill.SelectTargets(null, all[0], SkillTargetingMode.Self, all));
+        Assert.Equal(new[] { all[0] }, skill.SelectTargets(null, all[0], SkillTargetingMode.Friend, all));
+        Assert.Equal(all.Skip(2), skill.SelectTargets(null, all[0], SkillTargetingMode.All | SkillTargetingMode.Enemy, all));
+        Assert.Equal(all.Take(2), skill.SelectTargets(null, all[0], SkillTargetingMode.All, all));
+        Assert.Contains(Assert.Single(skill.SelectTargets(null, all[0], SkillTargetingMode.Random | SkillTargetingMode.Enemy, all)), all.Skip(2));
         all[1].Status = CreatureStatus.Dead;
-        Assert.Equal(new[] { all[0] }, probe.Pick(all[0], SkillTargetingMode.Random, all));
+        Assert.Equal(new[] { all[0] }, skill.SelectTargets(null, all[0], SkillTargetingMode.Random, all));
     }
 
     [Fact]

@@ -122,7 +122,8 @@ public class TownTests : TestScene
         store.Inventory.Add(Resources.Load<Item>("Items/Long Sword"));
         Assert.Equal("Long Sword", Assert.Single(RoundTrip(store).Inventory).Name);
         BuildingTownHall hall = (BuildingTownHall)m_town.Buildings[5];
-        Assert.Equal(hall.Recruits.ConvertAll(c => c.Name + c.Class.name + c.Level), RoundTrip(hall).Recruits.ConvertAll(c => c.Name + c.Class.name + c.Level));
+        hall.Recruits[0].XP = 150;
+        Assert.Equal(hall.Recruits.ConvertAll(c => c.Name + c.Class.name + c.Level + c.XP), RoundTrip(hall).Recruits.ConvertAll(c => c.Name + c.Class.name + c.Level + c.XP));
 
         TextWriter stderr = Console.Error;
         var log = new StringWriter();

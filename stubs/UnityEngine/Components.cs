@@ -40,15 +40,7 @@ public class Component : Object
 
     public T GetComponent<T>() => m_gameObject.GetComponent<T>();
 
-    public Component GetComponent(Type type) => m_gameObject.GetComponent(type);
-
-    public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
-
-    public T GetComponentInChildren<T>() => m_gameObject.GetComponentInChildren<T>();
-
     public bool CompareTag(string tag) => m_gameObject.CompareTag(tag);
-
-    public void SendMessage(string methodName) => m_gameObject.SendMessage(methodName);
 
     public void BroadcastMessage(string methodName) => m_gameObject.BroadcastMessage(methodName);
 
@@ -205,8 +197,6 @@ public class Transform : Component
         m_parent?.m_children.Remove(this);
         m_parent = null;
     }
-
-    public int childCount => m_children.Count;
 
     /// <summary>The child at that index (in the order they were added).</summary>
     public Transform GetChild(int index) => m_children[index];

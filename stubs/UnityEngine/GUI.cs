@@ -11,9 +11,6 @@ public static class GUI
 
     public static void Label(Rect position, string text) => Host.Draw(text);
 
-    /// <summary>Recorded like a label.</summary>
-    public static void Box(Rect position, string text) => Host.Draw(text);
-
     /// <summary>True when enabled and Host.Click asked for this caption (once).</summary>
     public static bool Button(Rect position, string text)
     {

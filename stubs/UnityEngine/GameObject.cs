@@ -129,24 +129,6 @@ public sealed class GameObject : Object
         return found.ToArray();
     }
 
-    /// <summary>The first component assignable to T on this object or its active descendants (depth first).</summary>
-    public T GetComponentInChildren<T>()
-    {
-        T found = GetComponent<T>();
-        foreach (Transform child in m_transform.m_children)
-        {
-            if (found != null)
-            {
-                break;
-            }
-            if (child.gameObject.activeInHierarchy)
-            {
-                found = child.gameObject.GetComponentInChildren<T>();
-            }
-        }
-        return found;
-    }
-
     public bool CompareTag(string tag) => this.tag == tag;
 
     /// <summary>Calls the parameterless method of that name on every component, if the object is active.</summary>

@@ -18,7 +18,7 @@ public struct Vector2
     public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
 }
 
-/// <summary>A 3D vector; == and != compare within 1e-5 like Unity, Equals exactly.</summary>
+/// <summary>A 3D vector; Equals compares exactly.</summary>
 public struct Vector3 : IEquatable<Vector3>
 {
     public float x, y, z;
@@ -68,14 +68,6 @@ public struct Vector3 : IEquatable<Vector3>
     public static Vector3 operator *(float d, Vector3 a) => a * d;
 
     public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
-
-    public static bool operator ==(Vector3 a, Vector3 b)
-    {
-        Vector3 v = a - b;
-        return v.x * v.x + v.y * v.y + v.z * v.z < 1e-10f;
-    }
-
-    public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 
     public bool Equals(Vector3 other) => x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z);
 
@@ -200,10 +192,6 @@ public static class Mathf
 
     public static float Min(float a, float b) => a < b ? a : b;
 
-    public static int Abs(int value) => Math.Abs(value);
-
-    public static float Abs(float value) => Math.Abs(value);
-
     public static float Floor(float f) => (float)Math.Floor(f);
 
     public static float Round(float f) => (float)Math.Round(f);
@@ -215,8 +203,8 @@ public static class Mathf
     public static float Sin(float f) => (float)Math.Sin(f);
 }
 
-/// <summary>An RGBA colour (0..1 components); equality is exact.</summary>
-public struct Color : IEquatable<Color>
+/// <summary>An RGBA colour (0..1 components).</summary>
+public struct Color
 {
     public float r, g, b, a;
 
@@ -229,23 +217,8 @@ public struct Color : IEquatable<Color>
     }
 
     public static Color white => new Color(1f, 1f, 1f);
-    public static Color black => new Color(0f, 0f, 0f);
     public static Color red => new Color(1f, 0f, 0f);
     public static Color green => new Color(0f, 1f, 0f);
-    public static Color blue => new Color(0f, 0f, 1f);
-    public static Color yellow => new Color(1f, 0.92f, 0.016f);
-    public static Color gray => new Color(0.5f, 0.5f, 0.5f);
-    public static Color clear => new Color(0f, 0f, 0f, 0f);
-
-    public static bool operator ==(Color x, Color y) => x.Equals(y);
-
-    public static bool operator !=(Color x, Color y) => !x.Equals(y);
-
-    public bool Equals(Color other) => r.Equals(other.r) && g.Equals(other.g) && b.Equals(other.b) && a.Equals(other.a);
-
-    public override bool Equals(object other) => other is Color c && Equals(c);
-
-    public override int GetHashCode() => HashCode.Combine(r, g, b, a);
 
     public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 }

@@ -21,11 +21,6 @@ public struct Ray
 public struct RaycastHit
 {
     public Collider collider { get; internal set; }
-
-    public Vector3 point { get; internal set; }
-
-    /// <summary>Distance from the ray origin.</summary>
-    public float distance { get; internal set; }
 }
 
 /// <summary>Ray casts against enabled BoxColliders on active objects (axis-aligned boxes in world space).</summary>
@@ -64,8 +59,6 @@ public static class Physics
             return false;
         }
         hitInfo.collider = best;
-        hitInfo.distance = (float)bestT;
-        hitInfo.point = ray.origin + ray.direction * (float)bestT;
         return true;
     }
 

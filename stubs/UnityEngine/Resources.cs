@@ -92,7 +92,7 @@ public static class Resources
         string assetName = path.Substring(path.LastIndexOf('/') + 1);
         if (root.TryGetProperty("$prefab", out JsonElement parts))
         {
-            return CreatePrefab(path, assetName, root, parts);
+            return CreatePrefab(path, assetName, parts);
         }
         if (!root.TryGetProperty("$type", out JsonElement typeName))
         {
@@ -114,27 +114,12 @@ public static class Resources
         return asset;
     }
 
-    /// <summary>An inactive GameObject with the listed components ($layer and $tag optional).</summary>
-    private static GameObject CreatePrefab(string path, string assetName, JsonElement root, JsonElement parts)
+    /// <summary>An inactive GameObject with the listed components.</summary>
+    private static GameObject CreatePrefab(string path, string assetName, JsonElement parts)
     {
         GameObject go = new GameObject(assetName);
         go.SetActive(false);
         m_cache[path] = go;
-        foreach (JsonProperty p in root.EnumerateObject())
-        {
-            if (p.Name == "$layer")
-            {
-                go.layer = p.Value.GetInt32();
-            }
-            else if (p.Name == "$tag")
-            {
-                go.tag = p.Value.GetString();
-            }
-            else if (p.Name != "$prefab")
-            {
-                throw Fail("prefab", path, ": unknown key '" + p.Name + "' (expected $prefab, $layer, $tag).");
-            }
-        }
         if (parts.ValueKind != JsonValueKind.Array)
         {
             throw Fail("prefab", path, ": \"$prefab\" must be an array of components.");
