@@ -105,8 +105,13 @@ public class BattleManager : MonoBehaviour
     /// </summary>
     public Creature SelectDefaultTarget(Creature executor)
     {
-        var opponents = PlayerObjects.Any(p => null != p && p.GetComponent<PartyComponent>().Party == executor.Party) ? EnemyObjects : PlayerObjects;
-        return m_waits.Keys.Where(c => CreatureStatus.Alive == c.Status && opponents.Any(o => null != o && o.GetComponent<PartyComponent>().Party == c.Party)).FromArray();
+        var opponents = OnSide(PlayerObjects, executor) ? EnemyObjects : PlayerObjects;
+        return m_waits.Keys.Where(c => CreatureStatus.Alive == c.Status && OnSide(opponents, c)).FromArray();
+    }
+
+    private static bool OnSide(List<GameObject> side, Creature creature)
+    {
+        return side.Any(o => null != o && o.GetComponent<PartyComponent>().Party == creature.Party);
     }
 
     /// <summary>

@@ -431,8 +431,8 @@ public class TurnManager : MonoBehaviour
                                         }
                                     }
                                     SetFocusPlayer(player.transform);
-                                    // Only one battle starts per End phase; the turn stays in End
-                                    // until the battle finishes.
+                                    // Only one battle starts per End phase; BattleOver brings the
+                                    // turn back to End once the battle finishes.
                                     return;
                                 }
                             }

@@ -16,11 +16,10 @@ public class BlockGridManagerTests : TestScene
         m_grid.OnEntered += (o, p) => m_events.Add("entered " + p + " at " + o.Position);
     }
 
-    private GridTransform Place(int x, int y, GameManager.Layers layer, string tag = "Untagged")
+    private GridTransform Place(int x, int y, GameManager.Layers layer)
     {
         var obj = new GameObject("obj" + x + y);
         obj.layer = (int)layer;
-        obj.tag = tag;
         var gt = obj.AddComponent<GridTransform>();
         gt.Position = new Point(x, y);
         m_grid.Register(gt);
