@@ -47,7 +47,7 @@ public static partial class Program
     }
 
     /// <summary>
-    /// Builds the dungeon: a 6×6 grid split by a wall along y = 2.5 with a gap at x = 3; the
+    /// Builds the dungeon: a 6×6 grid split by a wall along y = 2.5 with gaps at x = 3 and x = 5; the
     /// parties start at (1, 1) and (2, 1) facing north, the monster groups wander from (1, 5), (4, 5)
     /// and, the boss, (0, 4); a chest stands at (4, 0).
     /// </summary>
@@ -65,7 +65,7 @@ public static partial class Program
         Wall(2.5f, -0.5f, 6, 0.1f);
         Wall(2.5f, 5.5f, 6, 0.1f);
         Wall(1, 2.5f, 3, 0.1f);
-        Wall(4.5f, 2.5f, 2, 0.1f);
+        Wall(4, 2.5f, 1, 0.1f);
 
         new GameObject("FlowController").AddComponent<FlowController>();
 

@@ -7,7 +7,10 @@ using UnityEngine;
 /// </summary>
 public class PlayerHud : MonoBehaviour
 {
-    private const int LogLines = 3;
+    /// <summary>
+    /// The number of the log's newest lines a screen shows.
+    /// </summary>
+    public const int LogLines = 3;
     private static readonly string[] s_moves = { "Forward", "Right", "Back", "Left" };
     private float m_y;
     private Creature m_character;

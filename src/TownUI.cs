@@ -1,7 +1,8 @@
+using System;
 using UnityEngine;
 
 /// <summary>
-/// The town screen: the world's gold, a button for each lot and one that ends the turn.
+/// The town screen: the world's gold, a button for each lot, one that ends the turn, and the log's newest lines.
 /// </summary>
 public class TownUI : MonoBehaviour
 {
@@ -24,6 +25,12 @@ public class TownUI : MonoBehaviour
         if (GUI.Button(new Rect(4, 28 + 28 * Town.Buildings.Count, 120, 24), "End Turn"))
         {
             Game.World.NextTurn();
+        }
+        var log = MessageLog.Messages;
+        float y = 56 + 28 * Town.Buildings.Count;
+        for (int i = Math.Max(0, log.Count - PlayerHud.LogLines); i < log.Count; ++i, y += 24)
+        {
+            GUI.Label(new Rect(4, y, 200, 20), log[i].Text);
         }
     }
 

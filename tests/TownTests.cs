@@ -97,6 +97,7 @@ public class TownTests : TestScene
         Assert.Equal(545, Game.World.Resources.Gold);
         Assert.NotSame(recruits, hall.Recruits);
         Assert.Equal("New Heroes are ready for recruitment", MessageLog.Messages[0].Text);
+        Assert.Contains("New Heroes are ready for recruitment", Host.Screen);
     }
 
     private static T RoundTrip<T>(T building)
