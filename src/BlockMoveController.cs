@@ -100,10 +100,10 @@ public class BlockMoveController : MonoBehaviour
     {
         if (m_state.isMoving)
         {
-            // This advances by fixedDeltaTime on every Update call, so a step lasts a number of
-            // frames, not seconds. With 0.02 and WorldSpeed 4, lerp grows 0.08 per frame and a
-            // step takes 13 frames.
-            m_state.lerp = Mathf.Clamp01(m_state.lerp + Time.fixedDeltaTime * WorldSpeed);
+            // This advances by the frame's time, so a step lasts the same seconds at any frame
+            // rate. With 0.02 s frames and WorldSpeed 4, lerp grows 0.08 per frame and a step
+            // takes 13 frames.
+            m_state.lerp = Mathf.Clamp01(m_state.lerp + Time.deltaTime * WorldSpeed);
             Vector3 position = Vector3.Lerp(m_state.currentPosition, m_state.nextPosition, m_state.lerp);
             transform.localPosition = position;
             transform.localRotation = Quaternion.Slerp(m_state.currentDirection, m_state.nextDirection, m_state.lerp);

@@ -230,10 +230,11 @@ public class Building : IXmlSerializable
     public virtual void ReadXml(XmlReader reader)
     {
         reader.MoveToContent();
+        bool isEmpty = reader.IsEmptyElement;
         // The order of reading must match WriteXml: type name, then level, then construction day.
         reader.ReadStartElement();
 
-        if (!reader.IsEmptyElement)
+        if (!isEmpty)
         {
             string type = reader.Read<string>();
 
@@ -246,6 +247,11 @@ public class Building : IXmlSerializable
 
             Level = reader.Read<int>();
             ConstructionDay = reader.Read<int>();
+            // A subclass reads its own fields after these, and then the end tag itself.
+            if (XmlNodeType.EndElement == reader.MoveToContent())
+            {
+                reader.ReadEndElement();
+            }
         }
     }
 

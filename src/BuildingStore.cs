@@ -52,6 +52,7 @@ public class BuildingStore : Building
         List<string> items = reader.Read<List<string>>();
         // Items are stored as strings and rebuilt through the item generator.
         Inventory = items.ConvertAll(item => ItemGenerator.DeserializeItem(item));
+        reader.ReadEndElement();
     }
 
     /// <summary>

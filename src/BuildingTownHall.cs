@@ -126,6 +126,7 @@ public class BuildingTownHall : Building
         base.ReadXml(reader);
         // Recruits are read after the base fields, in the same order WriteXml writes them.
         Recruits = reader.Read<List<Character>>();
+        reader.ReadEndElement();
     }
 
     /// <summary>

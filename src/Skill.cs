@@ -134,8 +134,9 @@ public class Skill : ScriptableObject
                 // raised to 1, so the cost becomes 2.
                 int adjust = (cost * skill.MagicPercent) / 100;
                 adjust = Mathf.Max(1, adjust);
-                // The discounted cost is never below 1, and it is never above the base cost.
-                cost = Mathf.Clamp(cost - adjust, 1, cost);
+                // The discounted cost is never below 1 (a free skill stays free), and it is never
+                // above the base cost.
+                cost = Mathf.Clamp(cost - adjust, Mathf.Min(1, cost), cost);
             }
         }
 

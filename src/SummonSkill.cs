@@ -50,6 +50,7 @@ public class SummonSkill : Skill
         }
 
         PartyComponent party = partyObject.GetComponent<PartyComponent>();
+        base.Execute(manager, skillLevel, executor, targets);
 
         for (int i = 0; i < MonsterCount; ++i)
         {
@@ -58,8 +59,6 @@ public class SummonSkill : Skill
             BattleSlot slot = party.Party.FindEmptySlot();
             if (BattlePosition.None != slot.Position && BattleRow.None != slot.Row)
             {
-                base.Execute(manager, skillLevel, executor, targets);
-
                 // Worked example: skill level 2 with LevelModifier -3 gives -1, raised to level 1.
                 int level = Mathf.Max(1, skillLevel + LevelModifier);
 

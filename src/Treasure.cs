@@ -94,13 +94,13 @@ public class Treasure : InteractiveObject
 
 				Debug.Log( "Chest Opened " + transform.position );
 
-				// The reward is shown and the sound started before the object is destroyed, since
-				// both rely on this chest's data and components.
+				// The reward is shown before the object is destroyed, since it relies on this
+				// chest's data; the sound plays from its own object, so it outlives the chest.
 				SetState( true );
 				TurnManager.Instance.ShowReward( "Treasure!",
 												m_resources,
 												m_items.Items, 0 );
-				audio.PlayOneShot( SoundOpened, FlowController.SoundVolume );
+				AudioSource.PlayClipAtPoint( SoundOpened, transform.position, FlowController.SoundVolume );
 
 				Game.TreasureFound();
 

@@ -635,7 +635,7 @@ public class TurnManager : MonoBehaviour
             Game.Inventory.AddRange(items);
         }
 
-        foreach (var p in Dungeon.Instance.Players)
+        foreach (var p in null != Dungeon.Instance ? Dungeon.Instance.Players : new List<Transform>())
         {
             Party party = null;
 

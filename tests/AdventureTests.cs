@@ -144,10 +144,10 @@ public class AdventureTests : TestScene
         Host.Touch(chest);
         Assert.Equal(-0.2f, chest.transform.position.y, 3);
         Assert.False(chest.GetComponent<Collider>().enabled);
-        Assert.Same(treasure.SoundOpened, chest.GetComponent<AudioSource>().LastPlayed);
         Assert.Equal(1, Game.TreasuresFound);
         Host.Run(2);
         Assert.Null(GameObject.Find("Chest"));
+        Assert.Same(treasure.SoundOpened, GameObject.Find("One shot audio").GetComponent<AudioSource>().LastPlayed);
         Assert.Contains("Treasure!", Host.Screen);
         Assert.Contains(Host.Screen, l => l.Contains("Mana Potion"));
     }

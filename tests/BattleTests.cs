@@ -202,6 +202,13 @@ public class BattleTests : TestScene
         Host.Run(1);
         Act("Ok");
         Assert.Equal(2, members[2].Level);
+
+        // Without a dungeon and its parties the reward still ends with its fame.
+        Dungeon.Instance.Players.ForEach(p => Object.Destroy(p.gameObject));
+        Object.Destroy(Dungeon.Instance.gameObject);
+        Host.Frame();
+        TurnManager.Instance.GiveReward(new TownResources() { Gold = 5 }, null, 8, true);
+        Assert.Equal(4, Game.Fame);
     }
 
     private static List<Creature> L(params Creature[] c)
@@ -246,8 +253,11 @@ public class BattleTests : TestScene
         Assert.Equal(3, battle.SelectTarget(hero, all).Count);
         var summon = Resources.Load<SummonSkill>("Skills/Call Slime");
         summon.MonsterCount = 5;
+        summon.Message = "{Character} calls for help";
         summon.Execute(battle, 1, slime, L(slime));
         Assert.Equal(6, PartyOf("Monsters 1").ActiveMembers.Count());
+        Host.Run(5);
+        Assert.Single(MessageLog.Messages, m => m.Text.EndsWith("calls for help"));
         Assert.Equal(6, battle.SelectTarget(hero, all).Count);
         Assert.All(PartyOf("Monsters 1").ActiveMembers, m => Assert.Same(GameObject.Find("Monsters 1").transform, m.Object.transform.parent));
     }

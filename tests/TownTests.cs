@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
 using UnityEngine;
@@ -118,10 +119,12 @@ public class TownTests : TestScene
         Assert.Same(tower.Type, read.Type);
         Assert.Equal(2, read.Level);
         Assert.Equal(7, read.ConstructionDay);
+        Assert.Equal(new[] { 2, 2 }, RoundTrip(new List<Building> { tower, tower }).ConvertAll(b => b.Level));
 
         BuildingStore store = (BuildingStore)m_town.Buildings[3];
         store.Inventory.Add(Resources.Load<Item>("Items/Long Sword"));
         Assert.Equal("Long Sword", Assert.Single(RoundTrip(store).Inventory).Name);
+        Assert.All(RoundTrip(new List<BuildingStore> { store, store }), s => Assert.Equal("Long Sword", Assert.Single(s.Inventory).Name));
         BuildingTownHall hall = (BuildingTownHall)m_town.Buildings[5];
         hall.Recruits[0].XP = 150;
         Assert.Equal(hall.Recruits.ConvertAll(c => c.Name + c.Class.name + c.Level + c.XP), RoundTrip(hall).Recruits.ConvertAll(c => c.Name + c.Class.name + c.Level + c.XP));

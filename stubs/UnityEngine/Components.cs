@@ -271,6 +271,14 @@ public sealed class AudioSource : Behaviour
     public AudioClip LastPlayed { get; private set; }
 
     public void PlayOneShot(AudioClip clip, float volumeScale = 1f) => LastPlayed = clip;
+
+    /// <summary>Plays the clip from a new "One shot audio" object at the point; the stand-in keeps that object.</summary>
+    public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f)
+    {
+        var go = new GameObject("One shot audio");
+        go.transform.position = position;
+        go.AddComponent<AudioSource>().PlayOneShot(clip, volume);
+    }
 }
 
 /// <summary>A sound asset (no data).</summary>

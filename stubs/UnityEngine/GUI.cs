@@ -36,8 +36,6 @@ public static class Time
 {
     public static float deltaTime { get; set; } = 0.02f;
 
-    public static float fixedDeltaTime { get; set; } = 0.02f;
-
     public static float time { get; set; }
 }
 
