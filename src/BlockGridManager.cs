@@ -52,11 +52,8 @@ public class BlockGridManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// This clears every visited flag, as the menu label says.
-    /// </summary>
     [ContextMenu("Reset All Visited")]
-    public void SetAllVisited()
+    public void ResetAllVisited()
     {
         for (int i = 0; i < m_width * m_height; i++)
         {

@@ -15,7 +15,7 @@ public class PlayerController : MonoBehaviour
 		public	UserActions	action;
 
 		// move
-		public GridDirection position;
+		public GridDirection direction;
 		public int rotation;
 
 		// construct
@@ -45,7 +45,7 @@ public class PlayerController : MonoBehaviour
 	public void ActMove( GridDirection dir )
 	{
 		m_nextAction = new UserAction( UserActions.Move );
-		m_nextAction.position = dir;
+		m_nextAction.direction = dir;
 	}
 
 	public void ActTurn( int rot )
@@ -84,7 +84,7 @@ public class PlayerController : MonoBehaviour
 			case UserActions.Idle:
 				break;
 			case UserActions.Move:
-				m_mover.MoveTo( m_nextAction.position );
+				m_mover.MoveTo( m_nextAction.direction );
 				break;
 
 			case UserActions.Turn:

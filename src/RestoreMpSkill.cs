@@ -43,13 +43,13 @@ public class RestoreMpSkill : Skill
             // Worked example: MpRestored 10, MpRestoredPerLevel 2, level 3 gives 16; with Variance
             // 0.25 the roll lies between 12 and 20.
             int restored = MpRestored + (MpRestoredPerLevel * skillLevel);
-            int sign = (int)MyRandom.Range(restored * (1 - Variance), restored * (1 + Variance));
+            int roll = (int)MyRandom.Range(restored * (1 - Variance), restored * (1 + Variance));
 
             // This computes how much MP actually changes after clamping to zero and MaxMP, so the
             // log reports the effective amount rather than the roll.
-            int effective = Mathf.Clamp(creature.Stats.MP + sign, 0, creature.Stats.MaxMP) - creature.Stats.MP;
+            int effective = Mathf.Clamp(creature.Stats.MP + roll, 0, creature.Stats.MaxMP) - creature.Stats.MP;
 
-            creature.Stats.MP = Mathf.Clamp(creature.Stats.MP + sign, 0, creature.Stats.MaxMP);
+            creature.Stats.MP = Mathf.Clamp(creature.Stats.MP + roll, 0, creature.Stats.MaxMP);
             if (!Silent)
             {
                 // A null executor or a self-cast is logged as the target restoring its own MP.

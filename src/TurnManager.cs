@@ -297,8 +297,8 @@ public class TurnManager : MonoBehaviour
                     var objs = FindObjectsOfType(typeof(GameObject));
                     foreach (GameObject obj in objs)
                     {
-                        var v = obj.GetComponent<BlockMoveController>();
-                        if (null != v && v.IsMoving())
+                        var mover = obj.GetComponent<BlockMoveController>();
+                        if (null != mover && mover.IsMoving())
                         {
                             // Returns rather than breaks, so the same check runs again next frame.
                             return;
@@ -798,7 +798,7 @@ public class TurnManager : MonoBehaviour
             else
             {
                 int regularXpValue = 0;
-                int goldValued = 0;
+                int goldValue = 0;
                 var items = new List<Item>();
 
                 foreach (var m in m_battleManager.EnemyObjects)
@@ -811,7 +811,7 @@ public class TurnManager : MonoBehaviour
 
                         int gold = monster.MonsterClass.GetGoldValue(monster.Level);
                         // Gold varies within ±25%: a base of 20 rolls between 15 and 25.
-                        goldValued += MyRandom.Range(Mathf.CeilToInt(gold * 0.75f), Mathf.CeilToInt(gold * 1.25f));
+                        goldValue += MyRandom.Range(Mathf.CeilToInt(gold * 0.75f), Mathf.CeilToInt(gold * 1.25f));
 
                         float dropChance = monster.MonsterClass.GetItemDropRate(monster.Level);
                         if (MyRandom.Value < dropChance)
@@ -841,7 +841,7 @@ public class TurnManager : MonoBehaviour
 
                 TownResources reward = new TownResources()
                 {
-                    Gold = goldValued
+                    Gold = goldValue
                 };
 
 				// The wizard power applies first, then the difficulty adjustment, so the order can
