@@ -82,10 +82,9 @@ public class BlockGridManager : MonoBehaviour
     }
     public void Unregister(GridTransform mover)
     {
-        bool b = m_movers.Remove(mover);
-        if (!b)
+        if (!m_movers.Remove(mover))
         {
-            Debug.LogError(string.Format("Error: unregister failed: " + mover.ToString()));
+            Debug.LogError("Error: unregister failed: " + mover);
         }
     }
 

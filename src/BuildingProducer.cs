@@ -48,7 +48,7 @@ public class BuildingProducer : Building
         ui.enabled = false;
 
         // When were closed, remove ourself and re-enable the town ui
-        dlgObj.GetComponent<FarmUI>().OnGuiCallback = () =>
+        dlgObj.OnGuiCallback = () =>
         {
             if (DefaultBuildingUI(ui))
             {
@@ -62,7 +62,7 @@ public class BuildingProducer : Building
 
         // Forward the description
         ProductionBuildingType producer = Type as ProductionBuildingType;
-        dlgObj.GetComponent<FarmUI>().GetDescription = () =>
+        dlgObj.GetDescription = () =>
         {
             // The level is read each time, so the text stays right after an upgrade.
             int levelIndex = Mathf.Min(Level, producer.Production.Length - 1);
@@ -70,7 +70,7 @@ public class BuildingProducer : Building
             return "This buildng produces " + GameUIEx.GetTreasureDescription(resources);
         };
 
-        dlgObj.GetComponent<FarmUI>().Building = this;
+        dlgObj.Building = this;
         return true;
     }
 }

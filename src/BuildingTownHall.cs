@@ -79,7 +79,7 @@ public class BuildingTownHall : Building
         baseRecruits = Mathf.Min(baseRecruits, 5);
 
         // Special handling for the capturable town - fewer recruits
-        if (m_town as CapturableTown != null)
+        if (m_town is CapturableTown)
         {
             // Capturable towns get two fewer recruits but always at least one.
             baseRecruits = Mathf.Max(1, baseRecruits - 2);

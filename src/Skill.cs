@@ -392,7 +392,7 @@ public class Skill : ScriptableObject
             instance.rotation = direction;
 
             // Make sure the components are valid
-            BattleAction action = instance.gameObject.GetComponent<BattleAction>() as BattleAction;
+            BattleAction action = instance.gameObject.GetComponent<BattleAction>();
             if (null == action)
             {
                 // The prefab was checked above, so this only fails if the spawned copy lost its
@@ -508,9 +508,7 @@ public class Skill : ScriptableObject
         if (null == s_skills)
         {
             // The cast keeps only Skill assets; anything else in the folder would become null.
-            Skill[] skills = Array.ConvertAll(Resources.LoadAll("Skills", typeof(Skill)), o => o as Skill);
-
-            s_skills = skills;
+            s_skills = Array.ConvertAll(Resources.LoadAll("Skills", typeof(Skill)), o => o as Skill);
         }
 
         return s_skills;
@@ -527,8 +525,7 @@ public class Skill : ScriptableObject
         if (null == s_traits)
         {
             // The traits folder is a subfolder of "Skills", so traits also appear in GetSkills.
-            Skill[] traits = Array.ConvertAll(Resources.LoadAll("Skills/Traits", typeof(Skill)), o => o as Skill);
-            s_traits = traits;
+            s_traits = Array.ConvertAll(Resources.LoadAll("Skills/Traits", typeof(Skill)), o => o as Skill);
         }
 
         return s_traits;

@@ -37,7 +37,7 @@ public class SummonSkill : Skill
     {
         // With no executor, the summon goes into the first enemy group; this needs a battle
         // manager.
-        Transform partyObject = null;
+        Transform partyObject;
 
         // Special case,ad-hoc: summon on the map
         if (null == executor)

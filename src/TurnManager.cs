@@ -339,7 +339,7 @@ public class TurnManager : MonoBehaviour
 
                     // Each object in this layer checks the tile it faces; the position plus
                     // forward vector is cast to int, so this assumes grid-aligned facing.
-                    var objs = m_grid.AllObjectInLayer(1024);
+                    var objs = m_grid.AllObjectInLayer((int)GameManager.Layers.CreatureMask);
                     foreach (var monster in objs)
                     {
                         int next_x = (int)monster.transform.position.x + (int)monster.transform.forward.x;
@@ -648,11 +648,10 @@ public class TurnManager : MonoBehaviour
 
             if (null != party)
             {
-                Party p2 = party;
                 // Rounds up: 10 XP among 3 living members gives each 4.
-                int xpEach = (xp + p2.NumLivingMembers - 1) / p2.NumLivingMembers;
+                int xpEach = (xp + party.NumLivingMembers - 1) / party.NumLivingMembers;
 
-                foreach (Character c in p2.LivingMembers.Reverse())
+                foreach (Character c in party.LivingMembers.Reverse())
                 {
                     // XpModifier is a percentage: 4 XP with a modifier of 150 gives 6.
                     c.XP += xpEach * c.Class.XpModifier / 100;
